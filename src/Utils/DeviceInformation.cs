@@ -1,0 +1,18 @@
+using Android.Content;
+using Android.Util;
+
+namespace PrivoTec.Utils
+{
+    public static class DeviceInformation
+    {
+        /// <summary>
+        /// Returns the display density scale factor, such as 1.5 or 2.0, used to turn dp into
+        /// pixels.
+        /// </summary>
+        public static float Density(Context context)
+        {
+            float density = context.ApplicationContext.ApplicationContext.Resources.DisplayMetrics.Density;
+            return density;
+        }
+    }
+}
