@@ -14,7 +14,6 @@ using System.Resources;
 using PrivoTec.Entity;
 using PrivoTec.Manager;
 using Android.Views.InputMethods;
-using PrivoTec.ViewControllers;
 using Android.Util;
 using PrivoTec.Utils;
 using PrivoTec.ConstantsConfiguration;

@@ -223,6 +223,23 @@ namespace PrivoTec
 			mDrawerToggle.SyncState();
 		}
 
+		protected override void OnResume()
+		{
+			base.OnResume();
+			// La pantalla en frente recibe el aviso de sesión expirada
+			SessionLoginController.Instance.Contexto = this;
+			if (SessionLoginController.Instance.SessionExpired)
+				SessionLoginController.Instance.showDialogSessionExpired();
+			else
+				SessionLoginController.Instance.ShowDialog = true;
+		}
+
+		protected override void OnPause()
+		{
+			SessionLoginController.Instance.ShowDialog = false;
+			base.OnPause();
+		}
+
 		protected override void OnSaveInstanceState(Bundle outState)
 		{
 			base.OnSaveInstanceState(outState);

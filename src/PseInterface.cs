@@ -11,7 +11,7 @@ using PrivoTec.Fragments;
 using PrivoTec.Manager;
 using PrivoTec.Entity;
 using Android.Content;
-using PrivoTec.Entity.Enumeradores;
+using static PrivoTec.Entity.Enumeradores;
 using PrivoTec.Utils;
 
 namespace PrivoTec

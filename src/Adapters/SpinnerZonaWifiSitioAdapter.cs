@@ -1,5 +1,5 @@
 using PrivoTec.Entity;
-using PrivoTec.Entity.Enumeradores;
+using static PrivoTec.Entity.Enumeradores;
 using PrivoTec.Utils;
 using System.Collections.Generic;
 using System.Linq;

@@ -1,4 +1,4 @@
-using static PrivoTec.Utils.Enumeradores;
+using static PrivoTec.Entity.Enumeradores;
 
 using System.Collections.Generic;
 using Newtonsoft.Json;

@@ -19,7 +19,7 @@ namespace PrivoTec.Entity
         public string Password { get; set; }
 
         /// <summary>[31-05-2017]: Correo del cliente</summary>
-        [JsonProperty(PropertyName = "Clave")]
+        [JsonProperty(PropertyName = "Correo")]
         public string Email { get; set; }
 
         /// <summary>[18-05-2017]: Recordar</summary>

@@ -2,7 +2,7 @@ using Android.Views;
 using Android.Widget;
 using Java.Lang;
 using System;
-using static PrivoTec.Utils.Enumeradores;
+using static PrivoTec.Entity.Enumeradores;
 
 namespace PrivoTec.Entity
 {

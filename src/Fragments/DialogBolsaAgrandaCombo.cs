@@ -10,7 +10,7 @@ using Android.Support.V7.App;
 using Android.Views;
 using Android.Widget;
 using PrivoTec.Entity;
-using PrivoTec.Entity.Enumeradores;
+using static PrivoTec.Entity.Enumeradores;
 using Java.Lang;
 using PrivoTec.Utils;
 using PrivoTec.Fragments;

@@ -8,7 +8,7 @@ using Android.Views;
 using Android.Widget;
 using PrivoTec.Entity;
 using PrivoTec.Manager;
-using PrivoTec.Entity.Enumeradores;
+using static PrivoTec.Entity.Enumeradores;
 using PrivoTec.Utils;
 using System;
 

@@ -5,7 +5,7 @@ using Android.Graphics;
 using Android.OS;
 using Android.Views;
 using Android.Widget;
-using PrivoTec.Entity.Enumeradores;
+using static PrivoTec.Entity.Enumeradores;
 using PrivoTec.Utils;
 using System;
 

@@ -9,7 +9,7 @@ using Android.Runtime;
 using Android.Views;
 using Android.Widget;
 using PrivoTec.Entity;
-using PrivoTec.Entity.Enumeradores;
+using static PrivoTec.Entity.Enumeradores;
 using PrivoTec.Utils;
 using Java.Lang;
 

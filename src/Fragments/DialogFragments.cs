@@ -10,7 +10,7 @@ using PrivoTec.Manager;
 using PrivoTec.Entity;
 using Android.Content.Res;
 using Android.Support.V7.App;
-using PrivoTec.Entity.Enumeradores;
+using static PrivoTec.Entity.Enumeradores;
 using PrivoTec.Utils;
 using System.Collections.Generic;
 

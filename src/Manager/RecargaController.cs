@@ -15,7 +15,6 @@ using Android.Widget;
 using PrivoTec.ConstantsConfiguration;
 using PrivoTec.Entity;
 using PrivoTec.RESTSecurity;
-using PrivoTec.ToolBar;
 using Macaw.UIComponents.Controls;
 using Microsoft.WindowsAzure.MobileServices;
 using Newtonsoft.Json;

@@ -20,7 +20,7 @@ using System.Runtime;
 using System.Collections.Generic;
 using System.Linq;
 using System.Text;
-using PrivoTec.Entity.Enumeradores;
+using static PrivoTec.Entity.Enumeradores;
 
 namespace PrivoTec.Utils
 {

@@ -18,11 +18,6 @@ using System.Reflection;
 using System.Linq;
 using System.Globalization;
 using System.Net;
-using PrivoTec.ConstantsConfigurationWS;
-using PrivoTec.ConstantFuncionalidades;
-using PrivoTec.ReceptorBroadcast;
-using PrivoTec.WebService.Base;
-using PrivoTec.WebService.Service;
 
 namespace PrivoTec.Utils
 {

@@ -8,11 +8,11 @@ namespace PrivoTec.Utils
 	/// <summary>
 	/// Reads the current connectivity each time State is read; no value is cached between reads.
 	/// </summary>
-	public class MonitoringNetwork
+	public class NetworkStatus
     {
         private NetworkState _state;
 
-        public MonitoringNetwork()
+        public NetworkStatus()
         {
         }
 
@@ -26,6 +26,11 @@ namespace PrivoTec.Utils
                 return _state;
             }
         }
+
+		public bool existeConexionInternet(Context context)
+		{
+			return State != NetworkState.Disconnected;
+		}
 
 		public void GetNetworkStatus ()
 		{
@@ -41,7 +46,7 @@ namespace PrivoTec.Utils
 			{
 				// Any connected type other than Wi-Fi, including ethernet or Bluetooth, is
 				// reported as Mobile.
-				_state = info.Type== ConnectivityType.Wifi ? NetworkState.WiFi : NetworkState.Mobile;
+				_state = info.Type== ConnectivityType.Wifi ? NetworkState.ConnectedWifi : NetworkState.ConnectedData;
 			}
 		}
 
