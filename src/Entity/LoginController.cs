@@ -102,7 +102,7 @@ namespace PrivoTec.Entity
         {
             LoginSessionEntity sesion = await ServicioMovil.invocar<LoginSessionEntity>(this.client, ConstantsConfigurationList.TIEMPO_SESION, null, HttpMethod.Get, null, this.GetType().ToString());
             if (sesion != null)
-                SessionLoginController.Instance.TiempoSesion = Convert.ToInt64(sesion.Tiempo) * 60000;
+                SessionLoginController.Instance.TiempoSesion = (long)(Convert.ToDouble(sesion.Tiempo, System.Globalization.CultureInfo.InvariantCulture) * 60000);
             return sesion;
         }
 

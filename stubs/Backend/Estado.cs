@@ -14,14 +14,23 @@ namespace Backend
 	{
 		/// <summary>Routes change the state only while holding this lock.</summary>
 		public readonly object Candado = new object();
-		public readonly JsonObject Datos;
+		public JsonObject Datos;
+		private readonly string rutaDatos;
 
 		/// <summary>Issued TokenAuth values and the cédula each one belongs to.</summary>
 		private readonly Dictionary<string, string> tokens = new Dictionary<string, string>();
 
 		public Estado(string rutaDatos)
 		{
-			Datos = JsonNode.Parse(File.ReadAllText(rutaDatos)).AsObject();
+			this.rutaDatos = rutaDatos;
+			Reiniciar();
+		}
+
+		/// <summary>Back to the seed of data.json (the tests start each from it).</summary>
+		public void Reiniciar()
+		{
+			lock (Candado)
+				Datos = JsonNode.Parse(File.ReadAllText(rutaDatos)).AsObject();
 		}
 
 		public JsonArray Lista(string area)

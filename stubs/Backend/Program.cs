@@ -14,6 +14,9 @@ namespace Backend
 	{
 		public const string UrlPorDefecto = "http://127.0.0.1:5080";
 
+		/// <summary>The state of the last backend started.</summary>
+		public static Estado Estado { get; private set; }
+
 		/// <summary>dotnet run --project stubs/Backend [-- --urls http://127.0.0.1:PORT]</summary>
 		public static void Main(string[] args)
 		{
@@ -36,7 +39,7 @@ namespace Backend
 			builder.Services.ConfigureHttpJsonOptions(o => o.SerializerOptions.PropertyNamingPolicy = null);
 
 			WebApplication app = builder.Build();
-			Estado estado = new Estado(Path.Combine(AppContext.BaseDirectory, "data.json"));
+			Estado estado = Estado = new Estado(Path.Combine(AppContext.BaseDirectory, "data.json"));
 			Seguridad.Usar(app, estado);
 
 			// One file per area; each maps its own routes.

@@ -37,6 +37,7 @@ namespace PrivoTec.Tests
                     Environment.SetEnvironmentVariable("PRIVOTEC_ENDPOINT", url + "/");
                     backend = Backend.Program.Start(url);
                 }
+                Backend.Program.Estado.Reiniciar();
             }
 
             Home = Path.Combine(Path.GetTempPath(), "privotec-" + Guid.NewGuid().ToString("N"));
