@@ -33,6 +33,10 @@ namespace PrivoTec.ConstantsConfiguration
         public const string TOKEN_DISPONIBLE = "TokenDisponible";
         public const string INSEPARABLES = "Inseparables";
         public const string URL_PREGUNTAME = "Preguntame";
+        public const string ARMA_TU_PLAN = "ArmaTuPlan";
+        public const string COMPRAR_ARMA_TU_PLAN = "ComprarArmaTuPlan";
+        public const string MIS_SERVICIOS = "MisServicios";
+        public const string PROMOCIONES = "Promociones";
 
         // Paginas web
         public static readonly string UrlRecordarConstrasena = ENDPOINT_MOBILE_SERVICES + "web/RecordarContrasena";

@@ -105,7 +105,7 @@ namespace PrivoTec.Fragments
             }
             // The line type decides which screen a failed purchase returns to: the prepaid screen
             // for prepaid lines, the plan screen otherwise.
-            if(linea.Id == Entity.Enumeradores.TiposLinea.Prepago.GetHashCode())
+            if(Convert.ToInt32(linea.IdTipoLinea) == Entity.Enumeradores.TiposLinea.Prepago.GetHashCode())
             {
                 _intentBuyFail = new Intent(_context, typeof(ActivityMiPrepago));
             }

@@ -47,6 +47,8 @@ namespace Backend
 			RutasMenu.Map(app, estado);
 			RutasMensajes.Map(app, estado);
 			RutasRedesSociales.Map(app, estado);
+			RutasArmaTuPlan.Map(app, estado);
+			RutasServicios.Map(app, estado);
 
 			app.Start();
 			return app;
