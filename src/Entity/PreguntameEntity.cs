@@ -8,6 +8,8 @@ namespace PrivoTec.Entity
     /// </summary>
     public class PreguntameEntity
     {
+        [SQLite.PrimaryKey]
+        public int ID { get; set; } = 1;
         [JsonProperty(PropertyName = "url")]
         public string Url { get; set; }
 

@@ -224,6 +224,7 @@ namespace Android.Widget
 			{
 				adapter = value;
 				ItemViews.Clear();
+				reported = -1; // a new adapter reports its selection again, as on Android
 				Select(value != null && value.Count > 0 ? 0 : -1);
 			}
 		}

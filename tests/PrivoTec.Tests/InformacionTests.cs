@@ -1,0 +1,58 @@
+using System.Linq;
+using System.Threading.Tasks;
+using Android.App;
+using Android.Gms.Maps;
+using PrivoTec.Manager;
+using Xunit;
+
+namespace PrivoTec.Tests
+{
+    /// <summary>Información: the store and Wi-Fi zone finders on their maps, and the survey URL.</summary>
+    public class InformacionTests : AppFixture
+    {
+        private void AbrirInformacion()
+        {
+            Ingresar("1010");
+            Host.Home();
+            Host.Tap("Información");
+            Assert.Equal("ActivityInformacion", Actividad);
+        }
+
+        [Fact]
+        public void LasTiendasCercanasSonLasDelRecuadroConSuHorario()
+        {
+            Host.Gps(4.600, -74.080);
+            AbrirInformacion();
+            Host.Tap("btnTiendasCercanas");
+
+            Assert.Equal("ActivityTiendasUbicacion", Actividad);
+            Assert.Equal(new[] { "Usted esta aquí", "101|Tienda Centro", "102|Tienda Teusaquillo" }, GoogleMap.OnTop().Markers.Select(m => m.Title));
+            Host.Tap("Tienda Centro");
+            Assert.Contains("lblHorarioSede1 TextView \"L-V: 8:00 a.m. - 6:00 p.m.\"", Pantalla);
+            Assert.DoesNotContain("D: n/a", Pantalla);
+        }
+
+        [Fact]
+        public void LaZonaWifiEscogidaEnLosSpinnersSaleEnSuMapa()
+        {
+            AbrirInformacion();
+            Host.Pick("spinnerZonaWifi", 1);
+            Assert.Contains("\"Parque de la 93\"", Pantalla);
+            Host.Tap("btnVerZonaWifi");
+
+            Assert.Equal("ActivityZonasWifi", Actividad);
+            Assert.Equal("3|Parque de la 93", GoogleMap.OnTop().Markers.Single().Title);
+        }
+
+        [Fact]
+        public async Task LaEncuestaSinServicioAbreLaUltimaUrlRecibida()
+        {
+            Assert.EndsWith("/web/Encuesta", await PreguntameController.Instance.getUrlPreguntame());
+            Backend.Program.Estado.Datos["preguntame"]["url"] = "web/Encuesta2";
+            await PreguntameController.Instance.getUrlPreguntame();
+            Backend.Program.Estado.Datos.Remove("preguntame");
+
+            Assert.EndsWith("/web/Encuesta2", await PreguntameController.Instance.getUrlPreguntame());
+        }
+    }
+}
