@@ -37,6 +37,8 @@ namespace PrivoTec.ConstantsConfiguration
         public const string COMPRAR_ARMA_TU_PLAN = "ComprarArmaTuPlan";
         public const string MIS_SERVICIOS = "MisServicios";
         public const string PROMOCIONES = "Promociones";
+        public const string TIENDAS = "Tiendas";
+        public const string ZONAS_WIFI = "ZonasWifi";
 
         // Paginas web
         public static readonly string UrlRecordarConstrasena = ENDPOINT_MOBILE_SERVICES + "web/RecordarContrasena";

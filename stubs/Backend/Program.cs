@@ -49,6 +49,7 @@ namespace Backend
 			RutasRedesSociales.Map(app, estado);
 			RutasArmaTuPlan.Map(app, estado);
 			RutasServicios.Map(app, estado);
+			RutasInformacion.Map(app, estado);
 
 			app.Start();
 			return app;
