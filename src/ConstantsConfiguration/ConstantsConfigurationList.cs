@@ -33,11 +33,15 @@ namespace PrivoTec.ConstantsConfiguration
         public const string TOKEN_DISPONIBLE = "TokenDisponible";
         public const string INSEPARABLES = "Inseparables";
         public const string URL_PREGUNTAME = "Preguntame";
+        public const string MONTOS_RECARGA = "MontosRecarga";
+        public const string METODOS_PAGO = "MetodosPago";
+        public const string MI_FACTURA = "MiFactura";
 
         // Paginas web
         public static readonly string UrlRecordarConstrasena = ENDPOINT_MOBILE_SERVICES + "web/RecordarContrasena";
         public static readonly string UrlSelnoria = ENDPOINT_MOBILE_SERVICES + "web/Selnoria";
         public static readonly string URL_CREDITO = ENDPOINT_MOBILE_SERVICES + "web/Credito";
+        public static readonly string URL_PSE = ENDPOINT_MOBILE_SERVICES + "web/Pse";
 
         // Textos
         public const string MensajeSinConexionInternet = "No tienes conexión a internet. Verifica tu conexión e intenta de nuevo.";

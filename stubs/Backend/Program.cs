@@ -47,6 +47,8 @@ namespace Backend
 			RutasMenu.Map(app, estado);
 			RutasMensajes.Map(app, estado);
 			RutasRedesSociales.Map(app, estado);
+			RutasRecargas.Map(app, estado);
+			RutasPasaSaldo.Map(app, estado);
 
 			app.Start();
 			return app;
