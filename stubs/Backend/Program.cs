@@ -50,6 +50,8 @@ namespace Backend
 			RutasArmaTuPlan.Map(app, estado);
 			RutasServicios.Map(app, estado);
 			RutasInformacion.Map(app, estado);
+			RutasRecargas.Map(app, estado);
+			RutasPasaSaldo.Map(app, estado);
 
 			app.Start();
 			return app;
