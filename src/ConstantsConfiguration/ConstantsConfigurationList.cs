@@ -33,6 +33,10 @@ namespace PrivoTec.ConstantsConfiguration
         public const string TOKEN_DISPONIBLE = "TokenDisponible";
         public const string INSEPARABLES = "Inseparables";
         public const string URL_PREGUNTAME = "Preguntame";
+        public const string MI_CONSUMO = "MiConsumo";
+        public const string MI_PREPAGO = "MiPrepago";
+        public const string DETALLE_CONSUMO = "DetalleConsumo";
+        public const string MI_PLAN = "MiPlan";
 
         // Paginas web
         public static readonly string UrlRecordarConstrasena = ENDPOINT_MOBILE_SERVICES + "web/RecordarContrasena";

@@ -316,6 +316,7 @@ namespace Android.App
 			var web = v as Android.Webkit.WebView;
 			if (web != null) sb.Append(" url ").Append(web.Url);
 			if (!v.Enabled) sb.Append(" (disabled)");
+			if (v.Selected) sb.Append(" [selected]");
 			return sb.ToString();
 		}
 
@@ -331,7 +332,7 @@ namespace Android.App
 				if (item)
 				{
 					int i = v.Parent is AdapterView ? ((AdapterView)v.Parent).ItemViews.IndexOf(v) : ((ViewPager)v.Parent).Pages.IndexOf(v);
-					sb.Append(indent).Append('[').Append(i).Append("] ").AppendLine(show ? Describe(v) : v.GetType().Name);
+					sb.Append(indent).Append('[').Append(i).Append("] ").AppendLine(show ? Describe(v) : v.GetType().Name + (v.Selected ? " [selected]" : ""));
 				}
 				else if (show) sb.Append(indent).AppendLine(Describe(v));
 			}
