@@ -42,6 +42,10 @@ namespace PrivoTec.ConstantsConfiguration
         public const string MONTOS_RECARGA = "MontosRecarga";
         public const string METODOS_PAGO = "MetodosPago";
         public const string MI_FACTURA = "MiFactura";
+        public const string MI_CONSUMO = "MiConsumo";
+        public const string MI_PREPAGO = "MiPrepago";
+        public const string DETALLE_CONSUMO = "DetalleConsumo";
+        public const string MI_PLAN = "MiPlan";
 
         // Paginas web
         public static readonly string UrlRecordarConstrasena = ENDPOINT_MOBILE_SERVICES + "web/RecordarContrasena";

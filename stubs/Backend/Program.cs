@@ -52,6 +52,7 @@ namespace Backend
 			RutasInformacion.Map(app, estado);
 			RutasRecargas.Map(app, estado);
 			RutasPasaSaldo.Map(app, estado);
+			RutasConsumo.Map(app, estado);
 
 			app.Start();
 			return app;
