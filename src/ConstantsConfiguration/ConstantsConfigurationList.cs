@@ -33,6 +33,10 @@ namespace PrivoTec.ConstantsConfiguration
         public const string TOKEN_DISPONIBLE = "TokenDisponible";
         public const string INSEPARABLES = "Inseparables";
         public const string URL_PREGUNTAME = "Preguntame";
+        public const string BOLSAS_ROAMING = "BolsasRoaming";
+        public const string COMPRAR_BOLSA_ROAMING = "ComprarBolsaRoaming";
+        public const string PRE_PLANES = "PrePlanes";
+        public const string COMPRAR_BOLSA_PRE_PLAN = "ComprarBolsaPrePlan";
 
         // Paginas web
         public static readonly string UrlRecordarConstrasena = ENDPOINT_MOBILE_SERVICES + "web/RecordarContrasena";

@@ -47,6 +47,8 @@ namespace Backend
 			RutasMenu.Map(app, estado);
 			RutasMensajes.Map(app, estado);
 			RutasRedesSociales.Map(app, estado);
+			RutasRoaming.Map(app, estado);
+			RutasPrePlanes.Map(app, estado);
 
 			app.Start();
 			return app;
