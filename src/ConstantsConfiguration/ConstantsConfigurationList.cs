@@ -46,6 +46,10 @@ namespace PrivoTec.ConstantsConfiguration
         public const string MI_PREPAGO = "MiPrepago";
         public const string DETALLE_CONSUMO = "DetalleConsumo";
         public const string MI_PLAN = "MiPlan";
+        public const string BOLSAS_ROAMING = "BolsasRoaming";
+        public const string COMPRAR_BOLSA_ROAMING = "ComprarBolsaRoaming";
+        public const string PRE_PLANES = "PrePlanes";
+        public const string COMPRAR_BOLSA_PRE_PLAN = "ComprarBolsaPrePlan";
 
         // Paginas web
         public static readonly string UrlRecordarConstrasena = ENDPOINT_MOBILE_SERVICES + "web/RecordarContrasena";

@@ -53,6 +53,8 @@ namespace Backend
 			RutasRecargas.Map(app, estado);
 			RutasPasaSaldo.Map(app, estado);
 			RutasConsumo.Map(app, estado);
+			RutasRoaming.Map(app, estado);
+			RutasPrePlanes.Map(app, estado);
 
 			app.Start();
 			return app;
