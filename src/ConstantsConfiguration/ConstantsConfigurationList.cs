@@ -33,6 +33,10 @@ namespace PrivoTec.ConstantsConfiguration
         public const string TOKEN_DISPONIBLE = "TokenDisponible";
         public const string INSEPARABLES = "Inseparables";
         public const string URL_PREGUNTAME = "Preguntame";
+        public const string REGISTRO_USUARIO = "RegistroUsuario";
+        public const string TERMINOS_CONDICIONES = "TerminosCondiciones";
+        public const string OBTENER_SMS = "ObtenerSMS";
+        public const string VERIFICAR_SMS = "VerificarSMS";
 
         // Paginas web
         public static readonly string UrlRecordarConstrasena = ENDPOINT_MOBILE_SERVICES + "web/RecordarContrasena";

@@ -47,5 +47,21 @@ namespace PrivoTec.Manager
             AvailableTokenResponse respuesta = await ServicioMovil.invocar<AvailableTokenResponse>(client, ConstantsConfigurationList.TOKEN_DISPONIBLE, data, HttpMethod.Post, null, GetType().ToString());
             return (respuesta != null && respuesta.cliente != null) ? respuesta : null;
         }
+
+        /// <summary>
+        /// Pide el código SMS para la linea; la respuesta sin linea es una linea no registrada; null si falla
+        /// </summary>
+        public Task<GetSMSResponse> GetSMS(GetSMSRequest data)
+        {
+            return ServicioMovil.invocar<GetSMSResponse>(client, ConstantsConfigurationList.OBTENER_SMS, data, HttpMethod.Post, null, GetType().ToString());
+        }
+
+        /// <summary>
+        /// Valida el código: enlaza el dispositivo y trae el cliente con su login, o el mensaje del error; null si falla
+        /// </summary>
+        public Task<VerifySMSResponse> VerifySMS(VerifySMSRequest data)
+        {
+            return ServicioMovil.invocar<VerifySMSResponse>(client, ConstantsConfigurationList.VERIFICAR_SMS, data, HttpMethod.Post, null, GetType().ToString());
+        }
     }
 }

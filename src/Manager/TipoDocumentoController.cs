@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Linq;
 using Android.Util;
 using PrivoTec.ConstantsConfiguration;
 using PrivoTec.DAO;
@@ -30,6 +31,18 @@ namespace PrivoTec.Manager
                     }
                 }
                 return instance;
+            }
+        }
+
+        /// <summary>
+        /// Los tipos de documento guardados
+        /// </summary>
+        public List<TipoDocumentoEntity> getTipoDocumento()
+        {
+            using (var sqlite = new DataAccess(ConstantsConfigurationList.DATABASE_LOCAL_NAME))
+            {
+                sqlite.connectionSQLite.CreateTable<TipoDocumentoEntity>();
+                return sqlite.connectionSQLite.Table<TipoDocumentoEntity>().ToList();
             }
         }
 

@@ -47,6 +47,7 @@ namespace Backend
 			RutasMenu.Map(app, estado);
 			RutasMensajes.Map(app, estado);
 			RutasRedesSociales.Map(app, estado);
+			RutasRegistro.Map(app, estado);
 
 			app.Start();
 			return app;

@@ -19,6 +19,18 @@ namespace Backend
 			Dictionary<string, (string codigo, int envios)> codigos = new Dictionary<string, (string, int)>();
 			Random azar = new Random();
 
+			// Sends a new code to the line (its console) unless the line already had too many.
+			bool EnviarCodigo(string linea)
+			{
+				codigos.TryGetValue(linea, out var pendiente);
+				if (pendiente.envios >= MaximoEnviosSMS)
+					return false;
+				string codigo = azar.Next(100000, 1000000).ToString();
+				codigos[linea] = (codigo, pendiente.envios + 1);
+				Console.WriteLine("SMS a " + linea + ": tu código de verificación es " + codigo);
+				return true;
+			}
+
 			// Body: DataRedSocialEntity. 08 + login when linked, 07 when the e-mail is a user's, else 04.
 			app.MapPost("/api/RedSocialValidar", async (HttpContext ctx) =>
 			{
@@ -45,12 +57,8 @@ namespace Backend
 				{
 					if (estado.Linea(linea) == null)
 						return Results.Json(Estado.Mensaje("SocialNetwork03", "La línea no está registrada."));
-					codigos.TryGetValue(linea, out var pendiente);
-					if (pendiente.envios >= MaximoEnviosSMS)
+					if (!EnviarCodigo(linea))
 						return Results.Json(Estado.Mensaje("SocialNetwork02", "Superaste el número de códigos."));
-					string codigo = azar.Next(100000, 1000000).ToString();
-					codigos[linea] = (codigo, pendiente.envios + 1);
-					Console.WriteLine("SMS a " + linea + ": tu código de verificación es " + codigo);
 					return Results.Json(Estado.Mensaje("SocialNetwork01", "Código enviado."));
 				}
 			});
@@ -82,6 +90,46 @@ namespace Backend
 					codigos.Remove(linea);
 					ctx.Items[Seguridad.Usuario] = cedula;
 					return Results.Json(estado.RespuestaLogin(cedula, "SocialNetwork00"));
+				}
+			});
+
+			// Body: GetSMSRequest {linea, deviceId, token...}; answer: GetSMSResponse, without linea
+			// when the line does not exist; 429 after too many codes.
+			app.MapPost("/api/ObtenerSMS", async (HttpContext ctx) =>
+			{
+				JsonObject cuerpo = await Estado.Cuerpo(ctx.Request);
+				string linea = Estado.Texto(cuerpo["linea"])?.Replace("-", string.Empty);
+				lock (estado.Candado)
+				{
+					if (estado.Linea(linea) == null)
+						return Results.Json(new JsonObject { ["linea"] = null, ["deviceId"] = cuerpo["deviceId"]?.DeepClone() });
+					if (!EnviarCodigo(linea))
+						return Results.StatusCode(StatusCodes.Status429TooManyRequests);
+					return Results.Json(new JsonObject { ["linea"] = linea, ["deviceId"] = cuerpo["deviceId"]?.DeepClone(), ["fechaMaximaActivacion"] = DateTime.Now.AddMinutes(10).ToString("yyyy-MM-dd HH:mm") });
+				}
+			});
+
+			// Body: VerifySMSRequest {linea, deviceId, codigo, token of one network}; answer:
+			// VerifySMSResponse. The right code links the device to that network for the line's
+			// owner (tokensDispositivo) and logs in; else SocialNetwork06.
+			app.MapPost("/api/VerificarSMS", async (HttpContext ctx) =>
+			{
+				JsonObject cuerpo = await Estado.Cuerpo(ctx.Request);
+				string linea = Estado.Texto(cuerpo["linea"])?.Replace("-", string.Empty);
+				string deviceId = Estado.Texto(cuerpo["deviceId"]);
+				string red = new[] { "Facebook", "Twitter", "Google" }.FirstOrDefault(r => !string.IsNullOrEmpty(Estado.Texto(cuerpo["token" + r])));
+				lock (estado.Candado)
+				{
+					if (linea == null || red == null || string.IsNullOrEmpty(deviceId) || !codigos.TryGetValue(linea, out var pendiente) || pendiente.codigo != Estado.Texto(cuerpo["codigo"]))
+						return Results.Json(new JsonObject { ["respuesta"] = new JsonObject { ["Codigo"] = "SocialNetwork06", ["Message"] = "Código incorrecto." }, ["cliente"] = null });
+					codigos.Remove(linea);
+					string cedula = Estado.Texto(estado.Linea(linea)["cedula"]);
+					JsonArray tokens = estado.Lista("tokensDispositivo");
+					foreach (JsonNode anterior in tokens.OfType<JsonObject>().Where(t => Estado.Texto(t["deviceId"]) == deviceId && Estado.Texto(t["redSocial"]) == red).ToList())
+						tokens.Remove(anterior);
+					tokens.Add(new JsonObject { ["deviceId"] = deviceId, ["redSocial"] = red, ["cedula"] = cedula, ["token"] = Estado.Texto(cuerpo["token" + red]) });
+					ctx.Items[Seguridad.Usuario] = cedula;
+					return Results.Json(new JsonObject { ["respuesta"] = new JsonObject { ["Codigo"] = "SocialNetwork00" }, ["cliente"] = estado.RespuestaLogin(cedula, "SocialNetwork00") });
 				}
 			});
 
