@@ -50,6 +50,10 @@ namespace PrivoTec.ConstantsConfiguration
         public const string COMPRAR_BOLSA_ROAMING = "ComprarBolsaRoaming";
         public const string PRE_PLANES = "PrePlanes";
         public const string COMPRAR_BOLSA_PRE_PLAN = "ComprarBolsaPrePlan";
+        public const string REGISTRO_USUARIO = "RegistroUsuario";
+        public const string TERMINOS_CONDICIONES = "TerminosCondiciones";
+        public const string OBTENER_SMS = "ObtenerSMS";
+        public const string VERIFICAR_SMS = "VerificarSMS";
 
         // Paginas web
         public static readonly string UrlRecordarConstrasena = ENDPOINT_MOBILE_SERVICES + "web/RecordarContrasena";

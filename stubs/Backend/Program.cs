@@ -55,6 +55,7 @@ namespace Backend
 			RutasConsumo.Map(app, estado);
 			RutasRoaming.Map(app, estado);
 			RutasPrePlanes.Map(app, estado);
+			RutasRegistro.Map(app, estado);
 
 			app.Start();
 			return app;
