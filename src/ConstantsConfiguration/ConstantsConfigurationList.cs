@@ -33,6 +33,9 @@ namespace PrivoTec.ConstantsConfiguration
         public const string TOKEN_DISPONIBLE = "TokenDisponible";
         public const string INSEPARABLES = "Inseparables";
         public const string URL_PREGUNTAME = "Preguntame";
+        public const string BOLSAS = "Bolsas";
+        public const string COMPRAR_BOLSA = "ComprarBolsa";
+        public const string COMPRAR_BOLSA_POSPAGO = "ComprarBolsaPospago";
 
         // Paginas web
         public static readonly string UrlRecordarConstrasena = ENDPOINT_MOBILE_SERVICES + "web/RecordarContrasena";

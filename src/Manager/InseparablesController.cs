@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using System.Net.Http;
 using System.Threading.Tasks;
 using PrivoTec.ConstantsConfiguration;
@@ -36,6 +37,11 @@ namespace PrivoTec.Manager
         public InseparablesController()
         {
             client = new MobileServiceClient(ConstantsConfigurationList.ENDPOINT_MOBILE_SERVICES);
+        }
+
+        public Task<InseparablesEntity> getInseparables(string linea)
+        {
+            return ServicioMovil.invocar<InseparablesEntity>(client, ConstantsConfigurationList.INSEPARABLES, null, HttpMethod.Get, new Dictionary<string, string> { { "linea", linea } }, GetType().ToString());
         }
 
         public Task<MensajesAppEntity> setInseparables(InseparableSaveUpdateEntity data)

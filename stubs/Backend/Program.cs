@@ -47,6 +47,8 @@ namespace Backend
 			RutasMenu.Map(app, estado);
 			RutasMensajes.Map(app, estado);
 			RutasRedesSociales.Map(app, estado);
+			RutasBolsas.Map(app, estado);
+			RutasInseparables.Map(app, estado);
 
 			app.Start();
 			return app;
