@@ -54,6 +54,9 @@ namespace PrivoTec.ConstantsConfiguration
         public const string TERMINOS_CONDICIONES = "TerminosCondiciones";
         public const string OBTENER_SMS = "ObtenerSMS";
         public const string VERIFICAR_SMS = "VerificarSMS";
+        public const string BOLSAS = "Bolsas";
+        public const string COMPRAR_BOLSA = "ComprarBolsa";
+        public const string COMPRAR_BOLSA_POSPAGO = "ComprarBolsaPospago";
 
         // Paginas web
         public static readonly string UrlRecordarConstrasena = ENDPOINT_MOBILE_SERVICES + "web/RecordarContrasena";

@@ -56,6 +56,8 @@ namespace Backend
 			RutasRoaming.Map(app, estado);
 			RutasPrePlanes.Map(app, estado);
 			RutasRegistro.Map(app, estado);
+			RutasBolsas.Map(app, estado);
+			RutasInseparables.Map(app, estado);
 
 			app.Start();
 			return app;
