@@ -33,6 +33,10 @@ namespace PrivoTec.ConstantsConfiguration
         public const string TOKEN_DISPONIBLE = "TokenDisponible";
         public const string INSEPARABLES = "Inseparables";
         public const string URL_PREGUNTAME = "Preguntame";
+        public const string DEPARTAMENTOS = "Departamentos";
+        public const string MUNICIPIOS = "Municipios";
+        public const string METODO_ENTREGA_TIPO_FACTURA = "MetodoEntregaTipoFactura";
+        public const string ACTUALIZAR_MI_CUENTA = "MiCuenta";
 
         // Paginas web
         public static readonly string UrlRecordarConstrasena = ENDPOINT_MOBILE_SERVICES + "web/RecordarContrasena";

@@ -149,6 +149,27 @@ namespace PrivoTec.Manager
         }
 
         /// <summary>
+        /// Mensajes de la linea (sin guiones), el más reciente primero
+        /// </summary>
+        public List<MensajeEntity> getMensajes(string linea)
+        {
+            using (var sqlite = new DataAccess(ConstantsConfigurationList.DATABASE_LOCAL_NAME))
+            {
+                sqlite.connectionSQLite.CreateTable<MensajeEntity>();
+                return sqlite.connectionSQLite.Query<MensajeEntity>("SELECT * FROM [MensajeEntity] WHERE [Linea] = ? ORDER BY [Id] DESC", (linea ?? string.Empty).Replace("-", string.Empty));
+            }
+        }
+
+        public void marcarMensajeLeido(int id)
+        {
+            using (var sqlite = new DataAccess(ConstantsConfigurationList.DATABASE_LOCAL_NAME))
+            {
+                sqlite.connectionSQLite.CreateTable<MensajeEntity>();
+                sqlite.connectionSQLite.Execute("UPDATE [MensajeEntity] SET [Read] = 1 WHERE [Id] = ?", id);
+            }
+        }
+
+        /// <summary>
         /// Guarda el mensaje (Id -1: el siguiente libre); la linea conserva solo los más recientes hasta el máximo del servicio
         /// </summary>
         public void saveMensaje(Context context, MensajeEntity mensaje)

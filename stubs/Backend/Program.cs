@@ -47,6 +47,8 @@ namespace Backend
 			RutasMenu.Map(app, estado);
 			RutasMensajes.Map(app, estado);
 			RutasRedesSociales.Map(app, estado);
+			RutasMiCuenta.Map(app, estado);
+			RutasRestablecerPassword.Map(app, estado);
 
 			app.Start();
 			return app;

@@ -38,7 +38,7 @@ namespace Android.App
 			{
 				lock (Activities) Activities.Clear();
 				Dialogs.Clear();
-				OpenedOutside.Clear(); Notifications.Clear(); Broadcasts.Clear(); Toasts.Clear();
+				OpenedOutside.Clear(); Notifications.Clear(); NotificationIntents.Clear(); Broadcasts.Clear(); Toasts.Clear();
 				lock (Errors) Errors.Clear();
 				JsInterfaces.Clear();
 				OnPush = null; OnGps = null; OnSignIn = null;
@@ -110,7 +110,7 @@ namespace Android.App
 
 		/// <summary>
 		/// Taps a view by id name; else a dialog button or a visible button/text with that text;
-		/// else the other stand-ins' tap hooks (map markers). A disabled view ignores the tap.
+		/// else a posted notification ("notification ID"); else the other stand-ins' tap hooks (map markers). A disabled view ignores the tap.
 		/// </summary>
 		public static void Tap(string target)
 		{
@@ -127,6 +127,13 @@ namespace Android.App
 					}
 					v = views.OfType<Button>().FirstOrDefault(x => string.Equals(x.Text.Trim(), target, StringComparison.OrdinalIgnoreCase))
 						?? views.OfType<TextView>().FirstOrDefault(x => string.Equals(x.Text.Trim(), target, StringComparison.OrdinalIgnoreCase));
+				}
+				Intent notified;
+				if (v == null && NotificationIntents.TryGetValue(target, out notified))
+				{
+					NotificationIntents.Remove(target);
+					Application.Context.StartActivity(notified);
+					return;
 				}
 				if (v == null)
 				{

@@ -277,6 +277,10 @@ namespace Android.App
 		{
 			string to = n.ContentIntent != null && n.ContentIntent.Intent.Component != null ? " -> " + n.ContentIntent.Intent.Component.Name : "";
 			lock (Notifications) Notifications.Add("#" + id + " " + n.Title + ": " + n.Text + to);
+			if (n.ContentIntent != null) NotificationIntents["notification " + id] = n.ContentIntent.Intent;
 		}
+
+		/// <summary>What tapping a posted notification ("notification ID") starts.</summary>
+		internal static readonly Dictionary<string, Intent> NotificationIntents = new Dictionary<string, Intent>();
 	}
 }

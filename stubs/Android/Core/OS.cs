@@ -24,7 +24,7 @@ namespace Android.OS
 
 	public static class Build
 	{
-		public static string Manufacturer { get; set; } = "Generic";
+		public static string Manufacturer { get; set; } = "samsung";
 		public static string Model { get; set; } = "PrivoTec device";
 	}
 

@@ -68,6 +68,11 @@ namespace Android.Widget
 		public RadioButton(Context context) : base(context) { }
 	}
 
+	public class CheckBox : CompoundButton
+	{
+		public CheckBox(Context context) : base(context) { }
+	}
+
 	public class ImageView : View
 	{
 		public enum ScaleType { Center, CenterCrop, CenterInside, FitCenter, FitXy }
