@@ -57,6 +57,10 @@ namespace PrivoTec.ConstantsConfiguration
         public const string BOLSAS = "Bolsas";
         public const string COMPRAR_BOLSA = "ComprarBolsa";
         public const string COMPRAR_BOLSA_POSPAGO = "ComprarBolsaPospago";
+        public const string DEPARTAMENTOS = "Departamentos";
+        public const string MUNICIPIOS = "Municipios";
+        public const string METODO_ENTREGA_TIPO_FACTURA = "MetodoEntregaTipoFactura";
+        public const string ACTUALIZAR_MI_CUENTA = "MiCuenta";
 
         // Paginas web
         public static readonly string UrlRecordarConstrasena = ENDPOINT_MOBILE_SERVICES + "web/RecordarContrasena";

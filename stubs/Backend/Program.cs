@@ -58,6 +58,8 @@ namespace Backend
 			RutasRegistro.Map(app, estado);
 			RutasBolsas.Map(app, estado);
 			RutasInseparables.Map(app, estado);
+			RutasMiCuenta.Map(app, estado);
+			RutasRestablecerPassword.Map(app, estado);
 
 			app.Start();
 			return app;
