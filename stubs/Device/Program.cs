@@ -46,6 +46,8 @@ static class Program
 			case "pick": Host.Pick(w[1], int.Parse(w[2])); break;
 			case "back": Host.Back(); break;
 			case "home": Host.Home(); break;
+			// The payment pages (a billing service) answer their "CSharp" interface themselves, unpaid.
+			case "js" when w[1] == "CSharp": throw new InvalidOperationException("the payment page answers its interface itself");
 			case "js": Host.Js(w[1], w[2], w.Skip(3).ToArray()); break;
 			case "push":
 				Host.Push(w.Skip(1).Select(p => p.Split(new[] { '=' }, 2)).ToDictionary(p => p[0], p => p.Length > 1 ? p[1] : ""));
