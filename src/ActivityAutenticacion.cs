@@ -2563,7 +2563,7 @@ namespace PrivoTec
                 }
                 else
                 {
-                    string url1 = "https://www.googleapis.com/oauth2/v4/token";
+                    string url1 = ConstantsConfigurationList.ENDPOINT_GOOGLE_TOKEN;
                     string callbackURL = "https://selfcare.example/ingreso/GoogleLoginCallback";
                     FormUrlEncodedContent formContent = new FormUrlEncodedContent(new[] {
                         new KeyValuePair<string, string>("code", code),

@@ -17,6 +17,9 @@ namespace PrivoTec.ConstantsConfiguration
         // Servicios moviles: PRIVOTEC_ENDPOINT points the app at its services
         public static readonly string ENDPOINT_MOBILE_SERVICES = Environment.GetEnvironmentVariable("PRIVOTEC_ENDPOINT") ?? "http://127.0.0.1:5080/";
 
+        // Servidor de tokens de Google del botón Google: PRIVOTEC_GOOGLE_TOKEN points it elsewhere
+        public static readonly string ENDPOINT_GOOGLE_TOKEN = Environment.GetEnvironmentVariable("PRIVOTEC_GOOGLE_TOKEN") ?? "https://www.googleapis.com/oauth2/v4/token";
+
         // Nombres de los API
         public const string URL_PASAR_SALDO = "PasarSaldo";
         public const string POST_RECARGRA = "Recargar";

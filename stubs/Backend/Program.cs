@@ -60,6 +60,7 @@ namespace Backend
 			RutasInseparables.Map(app, estado);
 			RutasMiCuenta.Map(app, estado);
 			RutasRestablecerPassword.Map(app, estado);
+			RutasGoogleToken.Map(app);
 
 			app.Start();
 			return app;

@@ -13,7 +13,7 @@ namespace PrivoTec.Tests
 {
     /// <summary>
     /// Base of the tests that reach the services: starts the backend replacement once, in-process on
-    /// a free loopback port, and points PRIVOTEC_ENDPOINT at it before ConstantsConfigurationList is
+    /// a free loopback port, and points PRIVOTEC_ENDPOINT (and PRIVOTEC_GOOGLE_TOKEN) at it before ConstantsConfigurationList is
     /// read; gives each test a fresh HOME (whose Documents folder is the app's personal folder, with
     /// its SQLite file) and no session token.
     /// </summary>
@@ -35,6 +35,7 @@ namespace PrivoTec.Tests
                     string url = "http://127.0.0.1:" + ((IPEndPoint)libre.LocalEndpoint).Port;
                     libre.Stop();
                     Environment.SetEnvironmentVariable("PRIVOTEC_ENDPOINT", url + "/");
+                    Environment.SetEnvironmentVariable("PRIVOTEC_GOOGLE_TOKEN", url + "/oauth2/v4/token");
                     backend = Backend.Program.Start(url);
                 }
                 Backend.Program.Estado.Reiniciar();

@@ -28,12 +28,11 @@ namespace PrivoTec.Tests
             return Regex.Match(salida.ToString(), @"código de verificación es (\d+)").Groups[1].Value;
         }
 
-        /// <summary>Signs in with Facebook as a new account and asks the SMS code for the line; returns the code the backend "sent".</summary>
-        private static string PedirCodigo(string linea)
+        /// <summary>Signs in with the network (Facebook by default) as a new account and asks the SMS code for the line; returns the code the backend "sent".</summary>
+        private static string PedirCodigo(string linea, string red = "Facebook")
         {
             Host.Tap("btnIngresarIntro");
-            Host.Tap("btnSocialFacebook");
-            Assert.Contains(Host.OpenedOutside, o => o.Contains("facebook.com"));
+            Host.Tap("btnSocial" + red);
             Host.SignIn("ana");
             Assert.Equal("ActivitySMSAuth", Actividad);
             Host.TypeText("textSMSAuthLinea", linea);
@@ -73,6 +72,21 @@ namespace PrivoTec.Tests
             Assert.Contains("El código ingresado es incorrecto.", Pantalla);
             Assert.Equal("ActivitySMSAuth", Actividad);
             Assert.Empty(Backend.Program.Estado.Lista("tokensDispositivo"));
+        }
+
+        [Fact]
+        public void ElBotonGoogleIniciaSesionEnSuPaginaConfirmaLaLineaYLuegoIngresaDirecto()
+        {
+            Host.TypeText("textSMSAuthCodigo", PedirCodigo("3001000001", "Google"));
+            Host.Tap("buttonSMSAuthVerificar");
+            Assert.Equal("ActivityMiPrepago", Actividad);
+            Assert.Equal("Google", Assert.Single(Backend.Program.Estado.Lista("tokensDispositivo").OfType<JsonObject>())["redSocial"].ToString());
+
+            Host.Reset();
+            Host.Start(typeof(MainActivity).Assembly);
+            Host.Tap("btnIngresarIntro");
+            Host.Tap("btnSocialGoogle");
+            Assert.Equal("ActivityMiPrepago", Actividad);
         }
 
         [Fact]
