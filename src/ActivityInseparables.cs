@@ -101,7 +101,7 @@ namespace PrivoTec
 		{
 			string numero = holder.textLinea.Text.Trim();
 			double costo = Convert.ToDouble(datos.CostoCambio);
-			holder.textLinea.Enabled = holder.BotonSave.Enabled = false;
+			holder.BotonSave.Enabled = false;
 			InseparableSaveUpdateEntity data = new InseparableSaveUpdateEntity
 			{
 				IdTipoLinea = linea.IdTipoLinea,

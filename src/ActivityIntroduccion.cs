@@ -41,7 +41,11 @@ namespace PrivoTec
 				}
 			}
 
-			FindViewById<Button>(Resource.Id.btnIngresarIntro).Click += (sender, e) => StartActivity(new Intent(this, typeof(ActivityAutenticacion)));
+			FindViewById<Button>(Resource.Id.btnIngresarIntro).Click += (sender, e) =>
+			{
+				StartActivity(new Intent(this, typeof(ActivityAutenticacion)));
+				Finish();
+			};
 		}
 	}
 }

@@ -166,10 +166,13 @@ namespace PrivoTec.Manager
         }
 
         /// <summary>
-        /// Marca la opción elegida (en la lista y en lo guardado) para que la pantalla siguiente la muestre
+        /// Marca la opción elegida (en la lista y en lo guardado) para que la pantalla siguiente la muestre;
+        /// cerrar sesión no abre pantalla, así que no se marca
         /// </summary>
         public void SeleccionarOpcion(int idTipoLinea, int idItem, List<MenuNavegacionEntity> items)
         {
+            if (idItem == (int)ItemsMenuList.Salir || idItem == (int)ItemsMenuList.SalirPostpago || idItem == (int)ItemsMenuList.SalirControl)
+                return;
             foreach (MenuNavegacionEntity item in items)
                 item.OpcionSeleccionada = item.Id == idItem;
 

@@ -28,6 +28,7 @@ namespace PrivoTec.Tests
         {
             Ingresar("1010");
             Assert.Equal("ActivityMiPrepago", Actividad);
+            Assert.DoesNotContain(Host.Activities, a => a is ActivityIntroduccion);
             Assert.Equal("1010", LoginController.Instance.getLoginLocalDB().Usuario);
             Assert.Single(MisLineasController.Instance.getMisLineasLocal("1010"));
         }
@@ -79,10 +80,14 @@ namespace PrivoTec.Tests
         }
 
         [Fact]
-        public void RecordarmeLlenaElSiguienteInicioYElOjoMuestraLaClave()
+        public void RecordarmeLlenaElSiguienteInicioYElOjoMuestraYOcultaLaClave()
         {
             Host.Tap("btnIngresarIntro");
+            Assert.Contains("textContraseñaAuth EditText \"\" (masked)", Pantalla);
             Host.Tap("imgVerPassword");
+            Assert.DoesNotContain("(masked)", Pantalla);
+            Host.Tap("imgVerPassword");
+            Assert.Contains("(masked)", Pantalla);
             Host.TypeText("textCedulaAuth", "1010");
             Host.TypeText("textContraseñaAuth", "1234");
             Host.Tap("radioRecordarme");

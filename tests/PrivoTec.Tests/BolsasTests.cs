@@ -74,7 +74,7 @@ namespace PrivoTec.Tests
             Host.Tap("COMPRAR");
 
             Assert.Contains("Has comprado con éxito tu Bolsa,", Pantalla);
-            Assert.Equal("V-300", UltimaCompra("cargosBolsas"));
+            Assert.Equal(85000m, (decimal)Linea("3002000002")["factura"]["valor"]);
             Assert.Equal(0, (int)Linea("3002000002")["saldo"]);
         }
 

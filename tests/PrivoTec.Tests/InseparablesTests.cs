@@ -73,6 +73,10 @@ namespace PrivoTec.Tests
             Assert.Equal(15000, (int)Linea["saldo"]);
             Host.Tap("ACEPTAR");
             Assert.Contains("btnGuardarInseparable1 Button \"GUARDAR\"\n", Pantalla.Replace("\r", ""));
+            Host.TypeText("txtInseparable1", "3103333333");
+            Host.Tap("btnGuardarInseparable1");
+            Host.Tap("ACEPTAR");
+            Assert.Equal(new[] { "3103333333" }, Numeros);
         }
 
         [Fact]

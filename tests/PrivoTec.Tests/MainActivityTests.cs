@@ -59,6 +59,13 @@ namespace PrivoTec.Tests
             Thread.Sleep(2000);
             Host.WaitIdle();
             Assert.DoesNotContain("Tu sesión ha expirado", Pantalla);
+
+            Host.TypeText("textCedulaAuth", "1010");
+            Host.TypeText("textContraseñaAuth", "1234");
+            Host.Tap("buttonIngresarAuth");
+            Assert.Equal("ActivityMiPrepago", Actividad);
+            Host.Home();
+            Assert.DoesNotContain("[selected]", Pantalla);
         }
 
         [Fact]

@@ -51,7 +51,7 @@ namespace PrivoTec.Tests
         }
 
         [Fact]
-        public void LaNotificacionAbreElMensajeConSesionYLaBienvenidaSinElla()
+        public void LaNotificacionAbreElMensajeConSesionYTrasReiniciarSinSesionLaBienvenida()
         {
             Ingresar("1010");
             Enviar("Bono", "3001000001", "Tienes un bono");
@@ -60,6 +60,8 @@ namespace PrivoTec.Tests
             Assert.Contains("txtCuerpoDetalle TextView \"Tienes un bono\"", Pantalla);
             Assert.Equal(0, MensajesController.Instance.getNoMensajesSinLeer("3001000001"));
 
+            Host.Reset();
+            Host.Start(typeof(MainActivity).Assembly);
             TransportSecurityManager.Instance.tokenAuth = string.Empty;
             Enviar("Otra", "3001000001", "Hola");
             Host.Tap("notification 1");

@@ -1,4 +1,6 @@
+using System.Collections.Generic;
 using System.Linq;
+using System.Reflection;
 using System.Text.Json.Nodes;
 using System.Threading.Tasks;
 using Android.App;
@@ -51,6 +53,7 @@ namespace PrivoTec.Tests
             Host.TypeText("textCorreoMiCuenta", "ana.perez@correo.test");
             Host.Pick("spinnerDepartamento", 2);
             Host.Pick("spinnerMunicipio", 1);
+            Assert.IsType<Host.DeviceException>(Assert.Throws<TargetInvocationException>(() => Host.Pick("spinnerTipoFactura", 1)).InnerException);
 
             Host.Tap("btnGuardarMiCuenta");
 
@@ -84,6 +87,7 @@ namespace PrivoTec.Tests
             Assert.False(MensajesController.Instance.getInfoControlNotifications("1010").RecibirNotificaciones);
             JsonObject registro = Backend.Program.Estado.Lista("registrosHub").OfType<JsonObject>().Single();
             Assert.Equal("[]", registro["Tags"].ToJsonString());
+            Assert.IsType<Host.DeviceException>(Assert.Throws<TargetInvocationException>(() => Host.Push(new Dictionary<string, string> { { "linea", "3001000001" }, { "message", "Hola" } })).InnerException);
         }
 
         [Fact]

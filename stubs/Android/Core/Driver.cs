@@ -24,6 +24,7 @@ namespace Android.App
 			AppAssembly = app;
 			// The app's personal folder exists on a phone; on .NET it is $HOME/Documents.
 			Environment.GetFolderPath(Environment.SpecialFolder.Personal, Environment.SpecialFolderOption.Create);
+			Gcm.Client.GcmClient.Restore();
 			var type = activityClass == null ? MainLauncher() : app.GetTypes().FirstOrDefault(t => t.Name == activityClass || t.FullName == activityClass);
 			if (type == null) throw new DeviceException(activityClass == null ? "no activity has MainLauncher = true" : "no activity " + activityClass);
 			Run(() => Application.Context.StartActivity(new Intent(Application.Context, type)));
@@ -144,6 +145,9 @@ namespace Android.App
 			});
 		}
 
+		/// <summary>A list row holding a focusable view (a button, say): on a phone that view takes the row's focus, so tapping the row clicks no item.</summary>
+		static bool TakesRowTap(View row) { return Walk(row, 0).Skip(1).Any(p => p.Key.Focusable); }
+
 		static void Click(View v)
 		{
 			for (View p = v; p != null; p = p.Parent) if (!p.Enabled) return;
@@ -153,6 +157,7 @@ namespace Android.App
 				var list = item.Parent as AdapterView;
 				if (list != null && list.ItemViews.Contains(item) && !(list is Spinner))
 				{
+					if (TakesRowTap(item)) return;
 					int pos = list.ItemViews.IndexOf(item);
 					list.PerformItemClick(item, pos, list.RawAdapter.GetItemId(pos));
 					return;
@@ -187,6 +192,7 @@ namespace Android.App
 			{
 				var v = Visible().FirstOrDefault(x => IdName(x) == idName);
 				if (v == null) throw new DeviceException("no visible view '" + idName + "'");
+				if (!v.Enabled) throw new DeviceException("'" + idName + "' is disabled");
 				var spinner = v as Spinner;
 				var list = v as ListView;
 				var pager = v as ViewPager;
@@ -198,6 +204,7 @@ namespace Android.App
 				else if (list != null)
 				{
 					if (n < 0 || n >= list.ItemViews.Count) throw new DeviceException(idName + " has " + list.ItemViews.Count + " items");
+					if (TakesRowTap(list.ItemViews[n])) throw new DeviceException("row " + n + " of " + idName + " holds a focusable view, which takes the row's tap");
 					list.PerformItemClick(list.ItemViews[n], n, list.RawAdapter.GetItemId(n));
 				}
 				else if (pager != null) pager.SetCurrentItem(n, true);
@@ -322,6 +329,7 @@ namespace Android.App
 			if (image != null && image.Drawable != null) sb.Append(" image ").Append(image.Drawable);
 			var web = v as Android.Webkit.WebView;
 			if (web != null) sb.Append(" url ").Append(web.Url);
+			if (text != null && text.TransformationMethod is Android.Text.Method.PasswordTransformationMethod) sb.Append(" (masked)");
 			if (!v.Enabled) sb.Append(" (disabled)");
 			if (v.Selected) sb.Append(" [selected]");
 			return sb.ToString();

@@ -181,6 +181,7 @@ namespace Android.App
 				case "gone": view.Visibility = ViewStates.Gone; break;
 			}
 			if ((string)e.Attribute(A + "enabled") == "false") view.Enabled = false;
+			if ((string)e.Attribute(A + "focusable") != null) view.Focusable = (string)e.Attribute(A + "focusable") == "true";
 			var text = view as Android.Widget.TextView;
 			if (text != null)
 			{
@@ -188,6 +189,7 @@ namespace Android.App
 				if (t != null) text.Text = AppResources.Text(t);
 				string h = (string)e.Attribute(A + "hint");
 				if (h != null) text.Hint = AppResources.Text(h);
+				if ((string)e.Attribute(A + "inputType") == "textPassword") text.TransformationMethod = Android.Text.Method.PasswordTransformationMethod.Instance;
 			}
 			var check = view as Android.Widget.CompoundButton;
 			if (check != null && (string)e.Attribute(A + "checked") == "true") check.Checked = true;

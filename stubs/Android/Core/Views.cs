@@ -35,6 +35,8 @@ namespace Android.Views
 		public ViewStates Visibility { get; set; }
 		public bool Enabled { get; set; } = true;
 		public bool Clickable { get; set; }
+		/// <summary>Takes focus (buttons and text fields do): inside a list row it takes the row's tap.</summary>
+		public bool Focusable { get; set; }
 		public bool Selected { get; set; }
 		public float ScaleY { get; set; } = 1;
 		readonly Dictionary<int, Java.Lang.Object> keyedTags = new Dictionary<int, Java.Lang.Object>();

@@ -41,12 +41,12 @@ namespace Android.Widget
 
 	public class EditText : TextView
 	{
-		public EditText(Context context) : base(context) { }
+		public EditText(Context context) : base(context) { Focusable = true; }
 	}
 
 	public class Button : TextView
 	{
-		public Button(Context context) : base(context) { }
+		public Button(Context context) : base(context) { Focusable = true; }
 	}
 
 	public class CompoundButton : Button

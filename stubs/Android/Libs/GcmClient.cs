@@ -1,10 +1,13 @@
 // Stand-in for Gcm.Client (Google Cloud Messaging client component): Register gives the app's
-// GcmServiceBase subclass a generated registration id; the device delivers a message
-// (`push key=value...`, Host.OnPush once registered) through GcmClient.Deliver to its OnMessage.
-// All on the UI loop.
+// GcmServiceBase subclass a generated registration id, kept in the app's data across starts; the
+// device delivers a message (`push linea=... key=value...`, Host.OnPush once registered) through
+// GcmClient.Deliver to its OnMessage, as the hub (the backend replacement) sends it. All on the UI loop.
 using System;
 using System.Collections.Generic;
+using System.IO;
 using System.Linq;
+using System.Net.Http;
+using System.Text.Json;
 using Android.App;
 using Android.Content;
 
@@ -16,23 +19,36 @@ namespace Gcm.Client
 
 		static GcmServiceBase service;
 
-		/// <summary>The id Register gave (one per install), or null before.</summary>
-		public static string RegistrationId { get; private set; }
+		static string Archivo { get { return Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.Personal), ".gcm-registration"); } }
+
+		/// <summary>The id Register gave (one per install, kept in the app's data), or null before.</summary>
+		public static string RegistrationId { get { return File.Exists(Archivo) ? File.ReadAllText(Archivo) : null; } }
+
+		/// <summary>At a start: an app that registered before still receives push, as Android keeps its registration.</summary>
+		internal static void Restore() { if (RegistrationId != null) Host.OnPush = Deliver; }
 
 		public static void CheckDevice(Context context) { }
 		public static void CheckManifest(Context context) { }
 
 		public static void Register(Context context, params string[] senderIds)
 		{
-			if (RegistrationId == null) RegistrationId = "gcm-" + StandIn.SignIn.NewId();
+			if (RegistrationId == null) File.WriteAllText(Archivo, "gcm-" + StandIn.SignIn.NewId());
 			string id = RegistrationId;
 			Host.OnPush = Deliver;
 			Host.Post(() => Service().Registered(id));
 		}
 
-		/// <summary>Device `push key=value...`: the app's service gets a message with these extras.</summary>
+		/// <summary>
+		/// Device `push linea=... key=value...`: the hub sends to this device only a line among the tags it
+		/// holds for this device's registration (asked of the backend replacement at PRIVOTEC_ENDPOINT);
+		/// the app's service gets a message with these extras.
+		/// </summary>
 		public static void Deliver(IDictionary<string, string> extras)
 		{
+			string linea = extras.ContainsKey("linea") ? extras["linea"].Replace("-", string.Empty) : string.Empty;
+			string hub = (Environment.GetEnvironmentVariable("PRIVOTEC_ENDPOINT") ?? "http://127.0.0.1:5080/") + "hub/Tags?handle=" + Uri.EscapeDataString(RegistrationId);
+			if (!JsonSerializer.Deserialize<string[]>(new HttpClient().GetStringAsync(hub).Result).Contains(linea))
+				throw new Host.DeviceException("the hub holds no tag '" + linea + "' for this device's registration");
 			var intent = new Intent(ActionReceive);
 			foreach (var p in extras) intent.PutExtra(p.Key, p.Value);
 			Handle(intent);

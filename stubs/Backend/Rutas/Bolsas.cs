@@ -1,5 +1,5 @@
 // Replaces the services' bundles area: the bundles offered to a line's type, prepaid (and cuenta
-// control) purchases against the line's balance, and postpaid purchases added to the line's charges.
+// control) purchases against the line's balance, and postpaid purchases added to the line's bill.
 using System.Linq;
 using System.Text.Json.Nodes;
 using Microsoft.AspNetCore.Builder;
@@ -48,7 +48,7 @@ namespace Backend
 				}
 			}).ConSesion();
 
-			// Body: ComprarBolsaEntity {Cedula, Linea, IdBolsa, ProdItemId, PortId}. The bundle goes to the line's charges.
+			// Body: ComprarBolsaEntity {Cedula, Linea, IdBolsa, ProdItemId, PortId}. The bundle's price goes on the line's bill.
 			app.MapPost("/api/ComprarBolsaPospago", async (HttpContext ctx) =>
 			{
 				JsonObject cuerpo = await Estado.Cuerpo(ctx.Request);
@@ -59,7 +59,7 @@ namespace Backend
 						&& Estado.Texto(x["prodItemId"]) == Estado.Texto(cuerpo["ProdItemId"]) && Estado.Texto(x["portId"]) == Estado.Texto(cuerpo["PortId"]));
 					if (l == null || b == null || Estado.Texto(l["idTipoLinea"]) != "1" || Estado.Texto(cuerpo["Cedula"]) != Seguridad.CedulaActual(ctx))
 						return Results.Json(Estado.Mensaje("BuyBag04", "No se pudo realizar la compra."));
-					estado.Lista("cargosBolsas").Add(new JsonObject { ["linea"] = Estado.Texto(l["numero"]), ["idBolsa"] = Estado.Texto(b["idBolsa"]), ["valor"] = Precio(b) });
+					l["factura"]["valor"] = (decimal)l["factura"]["valor"] + Precio(b);
 					return Results.Json(Estado.Mensaje("BuyBag03", "Compra exitosa."));
 				}
 			}).ConSesion();

@@ -1,5 +1,5 @@
 // Replaces the services' messages area: the maximum of stored messages and the push-hub
-// registrations (device handle tagged with the user's lines).
+// registrations (device handle tagged with the user's lines), which the hub's sending reads.
 using System;
 using System.Linq;
 using System.Text.Json.Nodes;
@@ -18,6 +18,15 @@ namespace Backend
 				lock (estado.Candado)
 					return Results.Json(estado.Datos["mensajes"]?.DeepClone());
 			}).ConSesion();
+
+			// Not the app's API but the hub's sending side. ?handle=; the tags (lines) the hub holds for
+			// that device's registrations: the device's push delivers only a line among them.
+			app.MapGet("/hub/Tags", (string handle) =>
+			{
+				lock (estado.Candado)
+					return Results.Json(estado.Lista("registrosHub").OfType<JsonObject>().Where(r => Estado.Texto(r["Handle"]) == handle)
+						.SelectMany(r => ((JsonArray)r["Tags"]).Select(Estado.Texto)).ToArray());
+			});
 
 			// Body: RegisterDeviceHubEntity with the device Handle; answer: the new registration id (a JSON string).
 			app.MapPost("/api/RegistroHub", async (HttpContext ctx) =>
