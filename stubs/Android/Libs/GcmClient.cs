@@ -32,8 +32,8 @@ namespace Gcm.Client
 
 		public static void Register(Context context, params string[] senderIds)
 		{
-			if (RegistrationId == null) File.WriteAllText(Archivo, "gcm-" + StandIn.SignIn.NewId());
 			string id = RegistrationId;
+			if (id == null) File.WriteAllText(Archivo, id = "gcm-" + StandIn.SignIn.NewId());
 			Host.OnPush = Deliver;
 			Host.Post(() => Service().Registered(id));
 		}

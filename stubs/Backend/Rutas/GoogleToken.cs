@@ -24,6 +24,7 @@ namespace Backend
 			{
 				IFormCollection form = await ctx.Request.ReadFormAsync();
 				string cliente = form["client_id"] + " " + form["redirect_uri"];
+				string recibido = form["code"];
 				lock (codigos)
 				{
 					if (form["response_type"] == "code")
@@ -32,9 +33,9 @@ namespace Backend
 						codigos[codigo] = cliente;
 						return Results.Json(new JsonObject { ["code"] = codigo });
 					}
-					if (form["grant_type"] != "authorization_code" || !codigos.TryGetValue(form["code"].ToString(), out string emitido) || emitido != cliente)
+					if (form["grant_type"] != "authorization_code" || !codigos.TryGetValue(recibido, out string emitido) || emitido != cliente)
 						return Results.Json(new JsonObject { ["error"] = "invalid_grant" }, statusCode: StatusCodes.Status400BadRequest);
-					codigos.Remove(form["code"].ToString());
+					codigos.Remove(recibido);
 					return Results.Json(new JsonObject { ["access_token"] = Guid.NewGuid().ToString("N"), ["token_type"] = "Bearer" });
 				}
 			});
