@@ -226,9 +226,9 @@ namespace PrivoTec
                 if (address != null)
                 {
                     var sb = new StringBuilder();
-                    // MaxAddressLineIndex is the highest index, so this loop leaves out the last
-                    // address line; every line it keeps ends with a comma and a newline.
-                    for (var i = 0; i < address.MaxAddressLineIndex; i++)
+                    // MaxAddressLineIndex is the highest index, so the loop runs up to it; every
+                    // line ends with a comma and a newline.
+                    for (var i = 0; i <= address.MaxAddressLineIndex; i++)
                     {
                         sb.Append(address.GetAddressLine(i))
                             .AppendLine(",");

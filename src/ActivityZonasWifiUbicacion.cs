@@ -211,9 +211,8 @@ namespace PrivoTec
 				if (address != null)
 				{
 					StringBuilder deviceAddress = new StringBuilder();
-					// MaxAddressLineIndex is an index, so a strict "<" leaves out the last address
-					// line, and an address with a single line gives an empty string.
-					for (int i = 0; i < address.MaxAddressLineIndex; i++)
+					// MaxAddressLineIndex is an index, so the loop includes it.
+					for (int i = 0; i <= address.MaxAddressLineIndex; i++)
 					{
 						deviceAddress.Append(address.GetAddressLine(i))
 							.AppendLine(",");

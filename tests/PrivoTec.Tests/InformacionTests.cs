@@ -27,6 +27,7 @@ namespace PrivoTec.Tests
 
             Assert.Equal("ActivityTiendasUbicacion", Actividad);
             Assert.Equal(new[] { "Usted esta aquí", "101|Tienda Centro", "102|Tienda Teusaquillo" }, GoogleMap.OnTop().Markers.Select(m => m.Title));
+            Assert.Equal("Dir: Lat 4.600000,\nLng -74.080000,\n", GoogleMap.OnTop().Markers[0].Snippet.Replace("\r", ""));
             Host.Tap("Tienda Centro");
             Assert.Contains("lblHorarioSede1 TextView \"L-V: 8:00 a.m. - 6:00 p.m.\"", Pantalla);
             Assert.DoesNotContain("D: n/a", Pantalla);
@@ -42,6 +43,12 @@ namespace PrivoTec.Tests
 
             Assert.Equal("ActivityZonasWifi", Actividad);
             Assert.Equal("3|Parque de la 93", GoogleMap.OnTop().Markers.Single().Title);
+
+            Host.Back();
+            Host.Gps(4.606, -74.075);
+            Host.Tap("btnZonasWifiCercanas");
+            Assert.Equal("ActivityZonasWifiUbicacion", Actividad);
+            Assert.Equal("Dir: Lat 4.606000,\nLng -74.075000,\n", GoogleMap.OnTop().Markers[0].Snippet.Replace("\r", ""));
         }
 
         [Fact]

@@ -148,7 +148,7 @@ namespace Android.Gms.Maps
 		{
 			var lines = new List<string> { "map camera " + CameraPosition.Target + " zoom " + CameraPosition.Zoom.ToString(CultureInfo.InvariantCulture) };
 			for (int i = 0; i < markers.Count; i++)
-				lines.Add("  marker " + i + ": " + markers[i].Title + " | " + markers[i].Snippet + " @ " + markers[i].Position);
+				lines.Add("  marker " + i + ": " + markers[i].Title + " | " + (markers[i].Snippet ?? "").Replace("\n", "\\n") + " @ " + markers[i].Position);
 			return lines;
 		}
 	}
