@@ -115,7 +115,7 @@ namespace PrivoTec.Utils
             Log.Verbose(BroadcastReceiverPushNotification.TAG, "GCM Registered: " + registrationId);
             RegistrationID = registrationId;
 
-            Hub = new WindowsAzure.Messaging.NotificationHub("<notification-hub-name>", "Endpoint=sb://<notification-hub-namespace>.servicebus.windows.net/;SharedAccessKeyName=DefaultFullSharedAccessSignature;SharedAccessKey=<shared-access-key>", context);
+            Hub = new WindowsAzure.Messaging.NotificationHub("<notification-hub-name>", "Endpoint=sb://<notification-hub-namespace>.servicebus.windows.net/;SharedAccessKeyName=DefaultListenSharedAccessSignature;SharedAccessKey=<listen-shared-access-key>", context);
             try
             {
                 Hub.Unregister();
@@ -158,9 +158,9 @@ namespace PrivoTec.Utils
 
         protected override void OnUnRegistered(Context context, string registrationId)
         {
-            Toast.MakeText(this, "Se des-registro el servicio", ToastLength.Long);
+            Toast.MakeText(this, "Se des-registro el servicio", ToastLength.Long).Show();
             Android.Util.Log.Verbose(BroadcastReceiverPushNotification.TAG, "GCM Unregistered: " + registrationId);
-            Hub = new WindowsAzure.Messaging.NotificationHub("<notification-hub-name>", "Endpoint=sb://<notification-hub-namespace>.servicebus.windows.net/;SharedAccessKeyName=DefaultFullSharedAccessSignature;SharedAccessKey=<shared-access-key>", context);
+            Hub = new WindowsAzure.Messaging.NotificationHub("<notification-hub-name>", "Endpoint=sb://<notification-hub-namespace>.servicebus.windows.net/;SharedAccessKeyName=DefaultListenSharedAccessSignature;SharedAccessKey=<listen-shared-access-key>", context);
 
             Hub.UnregisterAll(registrationId);
         }
@@ -203,14 +203,19 @@ namespace PrivoTec.Utils
                     bigPictureStyle.SetBigContentTitle(msg.ShortMessage).SetSummaryText(msg.LongMessage);
                 }
                 else { 
-                    bigPictureStyle
-                    .BigPicture(BitmapFactory.DecodeStream(new URL(msg.Image).OpenStream()))
-                    .SetBigContentTitle(msg.ShortMessage)
-                    .SetSummaryText(msg.LongMessage);
+                    using (var imageStream = new URL(msg.Image).OpenStream())
+                    {
+                        bigPictureStyle
+                        .BigPicture(BitmapFactory.DecodeStream(imageStream))
+                        .SetBigContentTitle(msg.ShortMessage)
+                        .SetSummaryText(msg.LongMessage);
+                    }
                 }
                 Android.Net.Uri sound = RingtoneManager.GetDefaultUri(RingtoneType.Notification);
                 Notification notification = builder
-                     .SetSmallIcon(2131165400)
+                     .SetSmallIcon(Resource.Drawable.icon_notificacion)
+                     .SetContentTitle(msg.ShortMessage)
+                     .SetContentText(msg.LongMessage)
                      .SetContentIntent(pendingIntent)
                      .SetLights(Android.Graphics.Color.Orange, 500, 500)
                      .SetVibrate(new long[] { 300, 300, 500, 300, 300 })

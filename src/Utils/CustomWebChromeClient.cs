@@ -18,7 +18,7 @@ namespace PrivoTec.Utils
         public override void OnProgressChanged(WebView view, int newProgress)
         {
             base.OnProgressChanged(view, newProgress);
-            _context.Window.SetTitle("Loading...");
+            _context.Window.SetTitle(newProgress < 100 ? "Loading..." : _context.Title);
             // newProgress runs from 0 to 100 and the window progress scale runs to 10000, so 50
             // becomes 5000.
             _context.SetProgress(newProgress * 100);

@@ -217,9 +217,8 @@ namespace PrivoTec.Utils
         {
             var documentsPath = System.Environment.GetFolderPath(System.Environment.SpecialFolder.MyDocuments); // Documents folder
             var path = System.IO.Path.Combine(documentsPath, ConstantsConfigurationList.txtLogName); // combines two strings into a path
-            // StreamWriter(path) overwrites the file, so the log only ever holds the last line
-            // written.
-            using (var streamWriter = new System.IO.StreamWriter(path))
+            // StreamWriter(path, true) appends, so the log keeps every line written.
+            using (var streamWriter = new System.IO.StreamWriter(path, true))
             {
                 try
                 {

@@ -558,13 +558,12 @@ namespace PrivoTec.Utils
 						break;
 
 						
-					// This logout does not call stopSessionTimer, unlike the prepaid and postpaid
-					// logouts, so a running timer can still finish after the user has signed out.
 					case (int)(MenuNavegacionController.ItemsMenuList.SalirControl):
 
 						mDrawerlayout.CloseDrawer(drawerList);
 						MenuNavegacionController.Instance.SeleccionarOpcion(IdTipoLinea , (int)(MenuNavegacionController.ItemsMenuList.SalirControl) , _ListItemsMenu);
 						TransportSecurityManager.Instance.tokenAuth = string.Empty;
+						SessionLoginController.Instance.stopSessionTimer();
 						((ActionBarActivity)_Context).FinishAffinity();
 						Intent _intent = new Intent(_Context , typeof(ActivityAutenticacion));
 						_Context.StartActivity(_intent);

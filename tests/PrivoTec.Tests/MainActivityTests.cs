@@ -69,6 +69,21 @@ namespace PrivoTec.Tests
         }
 
         [Fact]
+        public void SalirDeCuentaControlDetieneElContador()
+        {
+            MisLineasController.Instance.saveMisLineas("3030", new List<MisLineasEntity> { new MisLineasEntity { Numero = "3003000003", IdTipoLinea = "3", Favorita = true } });
+            Ingresar("3030");
+            SessionLoginController.Instance.TiempoSesion = 1500;
+            Host.Home();
+            Host.Tap("Cerrar Sesión");
+
+            Assert.Equal("ActivityAutenticacion", Actividad);
+            Thread.Sleep(2000);
+            Host.WaitIdle();
+            Assert.False(SessionLoginController.Instance.SessionExpired);
+        }
+
+        [Fact]
         public void ConsultaTuSaldoMuestraElSaldoDeLaLinea()
         {
             Backend.Program.Estado.Linea("3001000001")["saldo"] = 12345;

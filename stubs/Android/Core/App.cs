@@ -23,6 +23,7 @@ namespace Android.App
 		public FragmentManager FragmentManager { get { return fragmentManager ?? (fragmentManager = new FragmentManager(this)); } }
 		public LayoutInflater LayoutInflater { get { return new LayoutInflater(this); } }
 		public Window Window { get; } = new Window();
+		public string Title { get; set; }
 		public Application Application { get { return Application.Current; } }
 		public override Context ApplicationContext { get { return Application.Current; } }
 

@@ -73,32 +73,29 @@ namespace Android.Support.V4.App
 
 	public class NotificationCompat
 	{
-		/// <summary>The big-picture style: its title and summary are what the notification shows.</summary>
+		/// <summary>The big-picture style: its title and summary show only when the notification is expanded.</summary>
 		public class BigPictureStyle : Java.Lang.Object
 		{
-			internal string Title, Summary;
-			public BigPictureStyle(Builder builder) { builder.Style = this; }
-			public BigPictureStyle SetBigContentTitle(string title) { Title = title; return this; }
-			public BigPictureStyle SetSummaryText(string text) { Summary = text; return this; }
+			public BigPictureStyle(Builder builder) { }
+			public BigPictureStyle SetBigContentTitle(string title) { return this; }
+			public BigPictureStyle SetSummaryText(string text) { return this; }
 			public BigPictureStyle BigPicture(Android.Graphics.Bitmap b) { return this; }
 		}
 
 		public class Builder : Java.Lang.Object
 		{
 			readonly Notification n = new Notification();
-			internal BigPictureStyle Style;
 			public Builder(Context context) { }
 			public Builder SetSmallIcon(int icon) { return this; }
+			/// <summary>The collapsed notification's title and text: what the listing shows.</summary>
+			public Builder SetContentTitle(string title) { n.Title = title; return this; }
+			public Builder SetContentText(string text) { n.Text = text; return this; }
 			public Builder SetContentIntent(PendingIntent intent) { n.ContentIntent = intent; return this; }
 			public Builder SetLights(Android.Graphics.Color argb, int onMs, int offMs) { return this; }
 			public Builder SetVibrate(long[] pattern) { return this; }
 			public Builder SetSound(Android.Net.Uri sound) { return this; }
 			public Builder SetAutoCancel(bool autoCancel) { return this; }
-			public Notification Build()
-			{
-				if (Style != null) { n.Title = Style.Title; n.Text = Style.Summary; }
-				return n;
-			}
+			public Notification Build() { return n; }
 		}
 	}
 
