@@ -403,7 +403,7 @@ namespace PrivoTec
                                         if (control != null && !string.IsNullOrEmpty(control.RegistrationId))
                                         {
                                             ConstantsConfigurationList.UsuarioActual = responseIsAuth.cliente.Settings.Id;
-                                            List<string> lNumeroAsociados = MisLineasController.Instance.getMisLineasLocal(ConstantsConfigurationList.UsuarioActual).Select(l => l.Numero.Replace("-", string.Empty)).ToList();
+                                            List<string> lNumeroAsociados = objAuth.Lineas.Select(l => l.Numero.Replace("-", string.Empty)).ToList();
                                             MensajesController.Instance.registerDeviceInHubNotification(control.RegistrationId, control.RegisterIdAPA, lNumeroAsociados);
                                         }
 
@@ -556,7 +556,7 @@ namespace PrivoTec
                 }
                 catch (Exception e1)
                 {
-                    var dialogLogin1 = new DialogGeneralCustomButton(this, e1.ToString(), "CONTINUAR", null, true);
+                    var dialogLogin1 = new DialogGeneralCustomButton(this, e1.Message, "CONTINUAR", null, true);
                     dialogLogin1.Show(FragmentManager, "dialogLogin");
                     if (dialogConsumingSGA != null)
                     {
@@ -821,7 +821,7 @@ namespace PrivoTec
                                         if (control != null && !string.IsNullOrEmpty(control.RegistrationId))
                                         {
                                             ConstantsConfigurationList.UsuarioActual = responseIsAuth.cliente.Settings.Id;
-                                            List<string> lNumeroAsociados = MisLineasController.Instance.getMisLineasLocal(ConstantsConfigurationList.UsuarioActual).Select(l => l.Numero.Replace("-", string.Empty)).ToList();
+                                            List<string> lNumeroAsociados = objAuth.Lineas.Select(l => l.Numero.Replace("-", string.Empty)).ToList();
                                             MensajesController.Instance.registerDeviceInHubNotification(control.RegistrationId, control.RegisterIdAPA, lNumeroAsociados);
                                         }
 
@@ -974,7 +974,7 @@ namespace PrivoTec
                 }
                 catch (Exception e1)
                 {
-                    var dialogLogin1 = new DialogGeneralCustomButton(this, e1.ToString(), "CONTINUAR", null, true);
+                    var dialogLogin1 = new DialogGeneralCustomButton(this, e1.Message, "CONTINUAR", null, true);
                     dialogLogin1.Show(FragmentManager, "dialogLogin");
                     if (dialogConsumingSGA != null)
                     {
@@ -1203,7 +1203,7 @@ namespace PrivoTec
                                         if (control != null && !string.IsNullOrEmpty(control.RegistrationId))
                                         {
                                             ConstantsConfigurationList.UsuarioActual = responseIsAuth.cliente.Settings.Id;
-                                            List<string> lNumeroAsociados = MisLineasController.Instance.getMisLineasLocal(ConstantsConfigurationList.UsuarioActual).Select(l => l.Numero.Replace("-", string.Empty)).ToList();
+                                            List<string> lNumeroAsociados = objAuth.Lineas.Select(l => l.Numero.Replace("-", string.Empty)).ToList();
                                             MensajesController.Instance.registerDeviceInHubNotification(control.RegistrationId, control.RegisterIdAPA, lNumeroAsociados);
                                         }
 
@@ -1356,7 +1356,7 @@ namespace PrivoTec
                 }
                 catch (Exception e1)
                 {
-                    var dialogLogin1 = new DialogGeneralCustomButton(this, e1.ToString(), "CONTINUAR", null, true);
+                    var dialogLogin1 = new DialogGeneralCustomButton(this, e1.Message, "CONTINUAR", null, true);
                     dialogLogin1.Show(FragmentManager, "dialogLogin");
                     if (dialogConsumingSGA != null)
                     {
@@ -1610,6 +1610,7 @@ namespace PrivoTec
                     mesage = (mesage != null) ? mesage.Replace('"', ' ') : "No mostrar";
                     if (!string.IsNullOrEmpty(mesage) && !mesage.Equals("No mostrar"))
                     {
+                        dialog.Dismiss();
                         var dialogMessage = new DialogGeneralCustomButton(this, mesage, "ACEPTAR", actividadIntento, true);
                         dialogMessage.Show(FragmentManager, "dialogNoLogin");
                         return;
@@ -1640,7 +1641,7 @@ namespace PrivoTec
                                 if (control != null && !string.IsNullOrEmpty(control.RegistrationId))
                                 {
                                     ConstantsConfigurationList.UsuarioActual = textCedulaAuth.Text;
-                                    List<string> lNumeroAsociados = MisLineasController.Instance.getMisLineasLocal(ConstantsConfigurationList.UsuarioActual).Select(l => l.Numero.Replace("-", string.Empty)).ToList();
+                                    List<string> lNumeroAsociados = objAuth.Lineas.Select(l => l.Numero.Replace("-", string.Empty)).ToList();
                                     MensajesController.Instance.registerDeviceInHubNotification(control.RegistrationId, control.RegisterIdAPA, lNumeroAsociados);
                                 }
 
@@ -1701,6 +1702,7 @@ namespace PrivoTec
                                 mesage = (mesage != null) ? mesage.Replace('"', ' ') : "No mostrar";
                                 if (!string.IsNullOrEmpty(mesage) && !mesage.Equals("No mostrar"))
                                 {
+                                    dialog.Dismiss();
                                     var dialogMessage = new DialogGeneralCustomButton(this, mesage, "ACEPTAR", actividadIntento, true);
                                     dialogMessage.Show(FragmentManager, "dialogNoLogin");
                                     return;
@@ -1744,6 +1746,7 @@ namespace PrivoTec
                                 mesage = (mesage != null) ? mesage.Replace('"', ' ') : "No mostrar";
                                 if (!string.IsNullOrEmpty(mesage) && !mesage.Equals("No mostrar"))
                                 {
+                                    dialog.Dismiss();
                                     var dialogMessage = new DialogGeneralCustomButton(this, mesage, "ACEPTAR", actividadIntento, true);
                                     dialogMessage.Show(FragmentManager, "dialogNoLogin");
                                     return;
@@ -1787,6 +1790,7 @@ namespace PrivoTec
                             mesage = (mesage != null) ? mesage.Replace('"', ' ') : "No mostrar";
                             if (!string.IsNullOrEmpty(mesage) && !mesage.Equals("No mostrar"))
                             {
+                                dialog.Dismiss();
                                 var dialogMessage = new DialogGeneralCustomButton(this, mesage, "ACEPTAR", actividadIntento, true);
                                 dialogMessage.Show(FragmentManager, "dialogNoLogin");
                                 return;
@@ -1829,6 +1833,7 @@ namespace PrivoTec
                         mesage = (mesage != null) ? mesage.Replace('"', ' ') : "No mostrar";
                         if (!string.IsNullOrEmpty(mesage) && !mesage.Equals("No mostrar"))
                         {
+                            dialog.Dismiss();
                             var dialogMessage = new DialogGeneralCustomButton(this, mesage, "ACEPTAR", actividadIntento, true);
                             dialogMessage.Show(FragmentManager, "dialogNoLogin");
                             return;
@@ -1867,6 +1872,7 @@ namespace PrivoTec
                     mesage = (mesage != null) ? mesage.Replace('"', ' ') : "No mostrar";
                     if (!string.IsNullOrEmpty(mesage) && !mesage.Equals("No mostrar"))
                     {
+                        dialog.Dismiss();
                         var dialogMessage = new DialogGeneralCustomButton(this, mesage, "ACEPTAR", actividadIntento, true);
                         dialogMessage.Show(FragmentManager, "dialogNoLogin");
                         return;
@@ -2303,7 +2309,7 @@ namespace PrivoTec
                                 if (control != null && !string.IsNullOrEmpty(control.RegistrationId))
                                 {
                                     ConstantsConfigurationList.UsuarioActual = textCedulaAuth.Text;
-                                    List<string> lNumeroAsociados = MisLineasController.Instance.getMisLineasLocal(ConstantsConfigurationList.UsuarioActual).Select(l => l.Numero.Replace("-", string.Empty)).ToList();
+                                    List<string> lNumeroAsociados = objAuth.Lineas.Select(l => l.Numero.Replace("-", string.Empty)).ToList();
                                     MensajesController.Instance.registerDeviceInHubNotification(control.RegistrationId, control.RegisterIdAPA, lNumeroAsociados);
                                 }
 
@@ -2547,7 +2553,7 @@ namespace PrivoTec
                             {
                                 if (par.ToLower().Contains("code"))
                                 {
-                                    code = par.Split('=')[1];
+                                    code = Uri.UnescapeDataString(par.Split('=')[1]);
                                 }
                             }
                             catch (Exception e)

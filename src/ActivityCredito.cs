@@ -64,7 +64,7 @@ namespace PrivoTec
             
             // Deserializing a missing "objMiCuenta" extra leaves objMiCuenta null, which sends the
             // page down the branch without customer data.
-            objMiCuenta = JsonConvert.DeserializeObject<MiCuentaEntity>(Intent.GetStringExtra("objMiCuenta"));
+            objMiCuenta = JsonConvert.DeserializeObject<MiCuentaEntity>(Intent.GetStringExtra("objMiCuenta") ?? string.Empty);
 
             //Toolbar will now take on default actionbar characteristics
 		    mToolbar = FindViewById<Android.Support.V7.Widget.Toolbar>(Resource.Id.toolbar);

@@ -47,6 +47,7 @@ namespace PrivoTec
         double actualLng = 0;
         string providerLocation;
         MarkerOptions _markerActual = null;
+        Marker _pinActual;
 
         DialogGeneralCustomButton dialog1;
         List<TiendaEntity> listRenderTiendas;
@@ -97,8 +98,8 @@ namespace PrivoTec
             {
                 locationManager = GetSystemService(Context.LocationService) as LocationManager;
 
-                // The map arrives asynchronously in OnMapReady; until then _Map is null and any
-                // location callback that reaches it would throw.
+                // The map arrives asynchronously in OnMapReady; until then _Map is null and
+                // OnLocationChanged skips the fixes that arrive.
                 if (_Map == null)
                 {
                     FragmentManager.FindFragmentById<MapFragment>(Resource.Id.map).GetMapAsync(this);
@@ -146,8 +147,11 @@ namespace PrivoTec
                 else
                 {
                     // With GPS off, the settings screen opens and the loading dialog is left
-                    // showing until OnResume dismisses it.
+                    // showing until OnResume dismisses it. OnResume registers updates from the GPS
+                    // provider, so the first fix after the user turns it on loads the stores.
                     StartActivity(new Intent(Android.Provider.Settings.ActionLocationSourceSettings));
+                    providerLocation = LocationManager.GpsProvider;
+                    listTiendas = TiendaController.Instance.getSedesLocalDB();
                 }
             }
             catch (Java.Lang.OutOfMemoryError ex)
@@ -203,14 +207,18 @@ namespace PrivoTec
         #region ILocationListener implementation
 
         /// <summary>
-        /// Each fix is reverse-geocoded. Only a non-null first address updates the pin, camera,
-        /// saved location and store markers; an empty result changes nothing.
+        /// Each fix is reverse-geocoded off the UI thread. Only a non-null first address updates
+        /// the pin, camera, saved location and store markers; an empty result changes nothing.
         /// </summary>
-        public void OnLocationChanged(Location location)
+        public async void OnLocationChanged(Location location)
         {
             if (location == null)
             {
                 Toast.MakeText(this, "No se encuentro su ubicación actual", ToastLength.Short).Show();
+                return;
+            }
+            if (_Map == null)
+            {
                 return;
             }
 
@@ -221,7 +229,7 @@ namespace PrivoTec
 
             try
             {
-                var addressList = geocoder.GetFromLocation(location.Latitude, location.Longitude, 12);
+                var addressList = await geocoder.GetFromLocationAsync(location.Latitude, location.Longitude, 12);
                 var address = addressList.FirstOrDefault();
                 if (address != null)
                 {
@@ -254,9 +262,8 @@ namespace PrivoTec
                         actualLat = location.Latitude;
                         actualLng = location.Longitude;
 
-                        // This changes only the stored MarkerOptions, not the marker already on
-                        // the map, so the visible pin stays where it was first placed.
-                        _markerActual.SetPosition(new LatLng(actualLat, actualLng));
+                        // The pin already on the map moves to the new fix.
+                        _pinActual.Position = new LatLng(actualLat, actualLng);
                         updateMap = CameraUpdateFactory.NewLatLng(new LatLng(actualLat, actualLng));
 
                         _ZoomCamera = _Map.CameraPosition.Zoom;
@@ -500,14 +507,13 @@ namespace PrivoTec
                     _markerActual.SetSnippet("No se encontro dirección");
                 }
 
-                _Map.AddMarker(_markerActual);
+                _pinActual = _Map.AddMarker(_markerActual);
                 _Map.SetInfoWindowAdapter(this);
             }
         }
 
         /// <summary>
-        /// Compares absolute values of each coordinate. Because of this, a point mirrored across
-        /// the equator or the prime meridian also falls inside the window.
+        /// Adds a marker for each store inside the square window around the given point.
         /// </summary>
         private void pintarTiendasCercanas(double latitud, double longitud)
         {
@@ -518,7 +524,7 @@ namespace PrivoTec
                 // use '.' as the decimal separator; otherwise Parse throws.
                 double lat = double.Parse(item.Lat, System.Globalization.CultureInfo.InvariantCulture);
                 double lng = double.Parse(item.Lng, System.Globalization.CultureInfo.InvariantCulture);
-                if (Math.Abs(Math.Abs(latitud) - Math.Abs(lat)) < precision && Math.Abs(Math.Abs(longitud) - Math.Abs(lng)) < precision)
+                if (Math.Abs(latitud - lat) < precision && Math.Abs(longitud - lng) < precision)
                 {
                     if (listRenderTiendas != null && listRenderTiendas.Count > 0)
                     {

@@ -62,9 +62,10 @@ namespace PrivoTec {
       SupportActionBar.SetDisplayShowTitleEnabled(false);
       mToolbar.SetNavigationOnClickListener(this); var a = Assets;
       CustomTypeFace.Contexto = this;
-      // The session timer is stopped here, but OnResume still checks for an expired session when
-      // the screen is opened from "info_ConLogin".
-      SessionLoginController.Instance.stopSessionTimer();
+      // The session timer is stopped only when the screen is not opened from "info_ConLogin".
+      if (!str_volver.Equals("info_ConLogin")) {
+        SessionLoginController.Instance.stopSessionTimer();
+      }
       fontBold = CustomTypeFace.SourceSansProBold;
       fontRegular = CustomTypeFace.SourceSansProRegular;
       fontLight = CustomTypeFace.SourceSansProLight;

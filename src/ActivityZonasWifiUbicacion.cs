@@ -48,6 +48,7 @@ namespace PrivoTec
 		private double actualLng;
 		private string providerLocation;
 		private MarkerOptions _markerActual;
+		private Marker _pinActual;
 		private DialogGeneralCustomButton dialog1;
 		private List<ZonaWifiEntity> listRenderZonas;
 		private NetworkStatus _networkUtility;
@@ -103,8 +104,8 @@ namespace PrivoTec
 			{
 				locationManager = GetSystemService(LocationService) as LocationManager;
 
-				// _Map stays null until OnMapReady runs, so OnLocationChanged relies on the async
-				// map callback arriving before the first fix.
+				// _Map stays null until OnMapReady runs; OnLocationChanged skips the fixes that
+				// arrive before the async map callback.
 				if (_Map == null)
 				{
 					FragmentManager.FindFragmentById<MapFragment>(Resource.Id.map).GetMapAsync(this);
@@ -118,8 +119,9 @@ namespace PrivoTec
 				// The true argument limits the list to enabled providers, and with coarse accuracy
 				// the first match is often the network provider rather than GPS.
 				IList<string> acceptableLocationProviders = locationManager.GetProviders(criteriaForLocationService, true);
-				// When GPS is off, the user is sent to the system location settings, and no
-				// provider or zone list is set up in this pass.
+				// When GPS is off, the user is sent to the system location settings; OnResume
+				// registers updates from the GPS provider, so the first fix after the user turns it
+				// on draws the zones and closes the loading dialog.
 				if (locationManager.IsProviderEnabled(LocationManager.GpsProvider))
 				{
 					if (acceptableLocationProviders.Any())
@@ -150,6 +152,8 @@ namespace PrivoTec
 				else
 				{
 					StartActivity(new Intent(Android.Provider.Settings.ActionLocationSourceSettings));
+					providerLocation = LocationManager.GpsProvider;
+					listZonas = ZonasWifiController.Instance.getAllZonasLocal();
 				}
 			}
 			catch (Java.Lang.OutOfMemoryError e)
@@ -191,11 +195,15 @@ namespace PrivoTec
 			Finish();
 		}
 
-		public void OnLocationChanged(Android.Locations.Location location)
+		public async void OnLocationChanged(Android.Locations.Location location)
 		{
 			if(location == null)
 			{
 				Toast.MakeText(this, "No se encuentro su ubicación actual", ToastLength.Short).Show();
+				return;
+			}
+			if (_Map == null)
+			{
 				return;
 			}
 			if (geocoder == null)
@@ -205,9 +213,9 @@ namespace PrivoTec
 			CameraUpdate update;
 			try
 			{
-				// Asks for up to 12 addresses but uses only the first; a null result or an empty
-				// list shows the "location not found" dialog.
-				var address = geocoder.GetFromLocation(location.Latitude, location.Longitude, 12).FirstOrDefault();
+				// Asks for up to 12 addresses, off the UI thread, but uses only the first; a null
+				// result or an empty list shows the "location not found" dialog.
+				var address = (await geocoder.GetFromLocationAsync(location.Latitude, location.Longitude, 12)).FirstOrDefault();
 				if (address != null)
 				{
 					StringBuilder deviceAddress = new StringBuilder();
@@ -232,9 +240,8 @@ namespace PrivoTec
 					{
 						actualLat = location.Latitude;
 						actualLng = location.Longitude;
-						// SetPosition acts on the MarkerOptions and not on the Marker that was
-						// added to the map.
-						_markerActual.SetPosition(new LatLng(actualLat, actualLng));
+						// The pin already on the map moves to the new fix.
+						_pinActual.Position = new LatLng(actualLat, actualLng);
 						update = CameraUpdateFactory.NewLatLng(new LatLng(actualLat, actualLng));
 						// The user's current zoom is captured before the camera moves, so
 						// following the location does not reset a zoom they set.
@@ -399,7 +406,7 @@ namespace PrivoTec
 				{
 					_markerActual.SetSnippet("No se encontro dirección");
 				}
-				_Map.AddMarker(_markerActual);
+				_pinActual = _Map.AddMarker(_markerActual);
 				_Map.SetInfoWindowAdapter(this);
 			}
 		}
@@ -417,11 +424,8 @@ namespace PrivoTec
 				double latZona = double.Parse(item.Latitud, System.Globalization.CultureInfo.InvariantCulture);
 				double lonZona = double.Parse(item.Longitud, System.Globalization.CultureInfo.InvariantCulture);
 
-				// Absolute values are compared, so a zone at the point mirrored across the equator
-				// or the meridian also matches; e.g. latitude -4.60 against 4.61 gives a
-				// difference of 0.01.
-				if (Math.Abs(Math.Abs(latitud) - Math.Abs(latZona)) < precision &&
-				    Math.Abs(Math.Abs(longitud) - Math.Abs(lonZona)) < precision)
+				if (Math.Abs(latitud - latZona) < precision &&
+				    Math.Abs(longitud - lonZona) < precision)
 				{
 					// A null or empty list starts a new list below; otherwise the lookup by Id
 					// prevents duplicate markers when fixes repeat.

@@ -192,9 +192,8 @@ namespace PrivoTec
 					objLogin.LineaSeleccionada = linea_seleccionada.Numero;
 					loginController.saveLoginLocalDB(objLogin);
 
-					// Matches on Numero alone, so the first line with that number is also marked,
-					// even if its Id differs.
-					lineas.Where(s => s.Numero == linea_seleccionada.Numero).FirstOrDefault().Seleccionada = true;
+					// Matches on Numero and Id, so only the chosen line is marked.
+					lineas.Where(s => s.Numero == linea_seleccionada.Numero && s.Id == linea_seleccionada.Id).FirstOrDefault().Seleccionada = true;
 					idTipoLinea = Convert.ToInt32(linea_seleccionada.IdTipoLinea);
 					lineasController.saveMisLineas(objLogin.Usuario, lineas);
 					// The menu depends on the line type, so it is reloaded from the local cache

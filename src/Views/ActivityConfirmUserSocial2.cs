@@ -387,7 +387,7 @@ namespace PrivoTec.Views
                                         if (control != null && !string.IsNullOrEmpty(control.RegistrationId))
                                         {
                                             ConstantsConfigurationList.UsuarioActual = objAuth.Settings.Id.ToString();
-                                            List<string> lineas = MisLineasController.Instance.getMisLineasLocal(ConstantsConfigurationList.UsuarioActual).Select(l => l.Numero.Replace("-", string.Empty)).ToList();
+                                            List<string> lineas = objAuth.Lineas.Select(l => l.Numero.Replace("-", string.Empty)).ToList();
                                             MensajesController.Instance.registerDeviceInHubNotification(control.RegistrationId, control.RegisterIdAPA, lineas);
                                         }
 
@@ -563,7 +563,7 @@ namespace PrivoTec.Views
                     else
                     {
                         // The server answered SocialNetwork00 but without login, so an error
-                        // dialog is shown and vista stays null.
+                        // dialog is shown and the notifications dialog is not.
                         if (dialog != null)
                         {
                             dialog.Dismiss();
@@ -590,11 +590,16 @@ namespace PrivoTec.Views
                             var dialog1General = new DialogGeneralCustomButton(this, "En estos momentos no estamos disponibles.", "CONTINUAR", null, true);
                             dialog1General.Show(this.FragmentManager, "dialogLogin");
                         }
+                        else
+                        {
+                            var dialog1General = new DialogGeneralCustomButton(this, GetString(Resource.String.login_error_service), "CONTINUAR", null, true);
+                            dialog1General.Show(this.FragmentManager, "dialogLogin");
+                        }
+                        return;
                     }
 
-                    // Every path of SocialNetwork00 that does not return ends here. The
-                    // notifications dialog carries vista, which opens the chosen view, or is null
-                    // when login failed.
+                    // Every path of SocialNetwork00 that logs in and does not return ends here. The
+                    // notifications dialog carries vista, which opens the chosen view.
                     dialogGeneralRedes = new DialogGeneralCustomSocialButton(this, GetString(Resource.String.mensaje_notificaciones_active), "CONTINUAR", vista, true);
                     dialogGeneralRedes.Show(this.FragmentManager, "validRedSocial");
                 } // if SocialNetwork00

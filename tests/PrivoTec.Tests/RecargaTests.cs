@@ -1,4 +1,9 @@
+using System;
+using System.IO;
 using Android.App;
+using Android.Content;
+using Android.Webkit;
+using PrivoTec.ConstantsConfiguration;
 using PrivoTec.Manager;
 using Xunit;
 
@@ -32,6 +37,25 @@ namespace PrivoTec.Tests
             Assert.Equal(20000, Saldo("3001000001"));
             Assert.Contains("Tu recarga ha sido exitosa.", Pantalla);
             Assert.Equal(1, MensajesController.Instance.getNoMensajesSinLeer("3001000001"));
+            string log = File.ReadAllText(Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.MyDocuments), ConstantsConfigurationList.txtLogName));
+            Assert.Contains("ActivityCredito url_al_WebView=", log);
+            Assert.Contains("CreditoInterface valor antes PostRecharging=", log);
+        }
+
+        [Fact]
+        public void ElCreditoSinCuentaAbreLaPaginaConElCorreoPorDefecto()
+        {
+            Ingresar("1010");
+            Intent credito = new Intent(Host.Top, typeof(ActivityCredito));
+            credito.PutExtra("valor", "10000");
+            credito.PutExtra("linea", "3001000001");
+            credito.PutExtra("volver", "view_recarga");
+            Host.Run(() => Host.Top.StartActivity(credito));
+            Host.WaitIdle();
+
+            Assert.Equal("ActivityCredito", Actividad);
+            Assert.Empty(Host.Errors);
+            Assert.Contains("emailAddress=test@mail.example", ((WebView)Host.FindView("wv_credito")).Url);
         }
 
         [Fact]

@@ -44,6 +44,7 @@ namespace Android.App
 				JsInterfaces.Clear();
 				OnPush = null; OnGps = null; OnSignIn = null;
 				Connected = true; Latitude = null; Longitude = null;
+				Android.Locations.LocationManager.SetGpsEnabled(true);
 				seen.Clear();
 			});
 		}

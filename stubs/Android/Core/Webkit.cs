@@ -64,7 +64,7 @@ namespace Android.Webkit
 					var form = new FormUrlEncodedContent(query.Where(p => p.Key != "state").Append(KeyValuePair.Create("login_hint", name)));
 					string answer = new HttpClient().PostAsync(issuer, form).Result.EnsureSuccessStatusCode().Content.ReadAsStringAsync().Result;
 					string code = System.Text.Json.JsonDocument.Parse(answer).RootElement.GetProperty("code").GetString();
-					string redirect = query["redirect_uri"] + "?code=" + code + "&state=" + Uri.EscapeDataString(query.GetValueOrDefault("state", ""));
+					string redirect = query["redirect_uri"] + "?code=" + Uri.EscapeDataString(code) + "&state=" + Uri.EscapeDataString(query.GetValueOrDefault("state", ""));
 					if (client == null || !client.ShouldOverrideUrlLoading(this, redirect)) LoadUrl(redirect);
 				});
 			Host.Post(() =>

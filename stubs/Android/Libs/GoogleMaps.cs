@@ -217,7 +217,7 @@ namespace Android.Gms.Maps.Model
 			Id = id; Position = position; Title = title; Snippet = snippet;
 		}
 		public string Id { get; }
-		public LatLng Position { get; }
+		public LatLng Position { get; set; }
 		public string Title { get; }
 		public string Snippet { get; }
 	}

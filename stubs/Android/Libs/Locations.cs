@@ -144,5 +144,11 @@ namespace Android.Locations
 			if (!Host.Connected) throw new Java.IO.IOException("Service not Available");
 			return maxResults < 1 ? new List<Address>() : new List<Address> { address };
 		}
+
+		/// <summary>The same answer, off the UI loop.</summary>
+		public System.Threading.Tasks.Task<IList<Address>> GetFromLocationAsync(double latitude, double longitude, int maxResults)
+		{
+			return System.Threading.Tasks.Task.Run(() => GetFromLocation(latitude, longitude, maxResults));
+		}
 	}
 }

@@ -17,7 +17,8 @@ namespace Backend
 			// Codes issued and not yet exchanged, with the client and redirect_uri they were issued to.
 			Dictionary<string, string> codigos = new Dictionary<string, string>();
 
-			// Form post. response_type=code (the signed-in sign-in page): {"code": fresh}.
+			// Form post. response_type=code (the signed-in sign-in page): {"code": fresh}, with a
+			// slash as Google's codes have, so the redirect carries it percent-encoded.
 			// grant_type=authorization_code with a code issued here to the same client and
 			// redirect_uri, once: {"access_token": fresh}; any other code: 400 invalid_grant.
 			app.MapPost("/oauth2/v4/token", async (HttpContext ctx) =>
@@ -29,7 +30,7 @@ namespace Backend
 				{
 					if (form["response_type"] == "code")
 					{
-						string codigo = Guid.NewGuid().ToString("N");
+						string codigo = "4/" + Guid.NewGuid().ToString("N");
 						codigos[codigo] = cliente;
 						return Results.Json(new JsonObject { ["code"] = codigo });
 					}
