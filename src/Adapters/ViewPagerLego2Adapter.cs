@@ -114,8 +114,8 @@ namespace PrivoTec.Adapters
             View view = inflater.Inflate(viewID, null);
             LinearLayout cardItems = view.FindViewById<LinearLayout>(Resource.Id.card_items);
             ImageView checkItem = null;
-            // Registered before the null check, so an empty slot still has an entry in views and
-            // NotifyDataSetChanged reads its tag.
+            // Registered before the null check, so an empty slot still has an entry in views;
+            // NotifyDataSetChanged skips it.
             views.Put(position, view);
 
             if (_data[position] != null)
@@ -395,7 +395,7 @@ namespace PrivoTec.Adapters
                 entity.ItemCheck = true;
                 // ToList forces the lambda to run, clearing every item's flag so only one card
                 // stays checked.
-                _data.Select(r => { r.ItemCheck = false; return r; }).ToList();
+                _data.Where(r => r != null).Select(r => { r.ItemCheck = false; return r; }).ToList();
                 _data[(entity.Id) - 1].ItemCheck = true;
 
                 if (entity.ColorItem == ColorRecursoLego2.Naranja)
@@ -406,7 +406,7 @@ namespace PrivoTec.Adapters
             else
             {
                 entity.ItemCheck = false;
-                _data.Select(r => { r.ItemCheck = false; return r; }).ToList();
+                _data.Where(r => r != null).Select(r => { r.ItemCheck = false; return r; }).ToList();
                 _data[(entity.Id) - 1].ItemCheck = false;
                 checkItem.SetImageResource(Resource.Drawable.ic_check_unselect);
             }
@@ -435,6 +435,8 @@ namespace PrivoTec.Adapters
             for (int i = 0; i < views.Size(); i++)
             {
                 key = views.KeyAt(i);
+                if (_data[key] == null)
+                    continue;
                 View itemView = views.Get(key);
                 ImageView checkItem = itemView.FindViewById<ImageView>(Resource.Id.checkItem);
                 ItemPageEntity entity = (ItemPageEntity)itemView.GetTag(itemView.Id);

@@ -41,6 +41,16 @@ namespace PrivoTec.Tests
         }
 
         [Fact]
+        public void UnaOfertaVaciaEnLaListaNoImpideEscoger()
+        {
+            Backend.Program.Estado.Datos["armaTuPlan"]["2"]["traficos"][0]["recursos"].AsArray().Add(null);
+            AbrirArmaTuPlan("1010");
+            Host.Tap("1 GB");
+            Assert.Equal("$5.000", Total);
+            Assert.Empty(Host.Errors);
+        }
+
+        [Fact]
         public void LaCompraDescuentaElSaldoYVuelveConElNuevo()
         {
             AbrirArmaTuPlan("1010");
