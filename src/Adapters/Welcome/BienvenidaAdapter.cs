@@ -61,10 +61,11 @@ namespace PrivoTec.Adapters.Welcome
         }
 
          /// <summary>
-         /// Pages are never removed from the container, so all five stay attached once created.
+         /// Takes the page off the container, so one built again is not added beside the old one.
          /// </summary>
          public override void DestroyItem(View container, int position, Java.Lang.Object objectValue)
         {
+            ((ViewGroup)container).RemoveView((View)objectValue);
         }
 
         public override bool IsViewFromObject(View view, Java.Lang.Object objectValue)

@@ -29,8 +29,7 @@ namespace PrivoTec.Entity.Welcome
         /// </summary>
         public DateTime Fecha
         {
-            // ToLocalTime treats an Unspecified kind as UTC, so each read can shift an unmarked
-            // date by the device offset.
+            // A date read back from SQLite has an Unspecified kind; it was stored as local time.
             get
             {
                 return getLocalTime(FechaLocal);
@@ -58,6 +57,8 @@ namespace PrivoTec.Entity.Welcome
         /// <returns>Retorna la fecha convertida de acuerdo a la hora local</returns>
         private DateTime getLocalTime(DateTime convertedDate)
         {
+            if (convertedDate.Kind == DateTimeKind.Unspecified)
+                return DateTime.SpecifyKind(convertedDate, DateTimeKind.Local);
             return convertedDate.ToLocalTime();
         }
     }
