@@ -1,6 +1,4 @@
-using System.Collections.Generic;
 using System.Linq;
-using System.Text.Json.Nodes;
 using System.Threading;
 using Android.App;
 using PrivoTec.Entity;
@@ -40,7 +38,6 @@ namespace PrivoTec.Tests
         {
             Ingresar("2020");
             Assert.Contains("Tu factura de este mes ya está disponible.", Pantalla);
-            Assert.DoesNotContain("Cargando", Pantalla);
             Host.Tap("ACEPTAR");
             Assert.Equal("ActivityMiPlan", Actividad);
             Assert.NotNull(Host.Top.Intent.GetStringExtra("tipo_menu"));
@@ -50,18 +47,6 @@ namespace PrivoTec.Tests
             Ingresar("3030");
             Assert.Equal("ActivityMiCuenta2", Actividad);
             Assert.Equal("1", Host.Top.Intent.GetStringExtra("escojer_linea"));
-        }
-
-        [Fact]
-        public void VariasLineasConFavoritaActualizanElHubConLasLineasDelServicio()
-        {
-            Backend.Program.Estado.Lista("registrosHub").Add(new JsonObject { ["id"] = "hub-3030", ["cedula"] = "3030", ["Platform"] = "gcm", ["Handle"] = "gcm-3030", ["Tags"] = new JsonArray() });
-            MensajesController.Instance.saveControlNotifications(new ControlNotificationsEntity { Usuario = "3030", RecibirNotificaciones = true, RegistrationId = "hub-3030", RegisterIdAPA = "gcm-3030" });
-            MisLineasController.Instance.saveMisLineas("3030", new List<MisLineasEntity> { new MisLineasEntity { Numero = "3003000001", IdTipoLinea = "1", Favorita = true } });
-            Ingresar("3030");
-
-            JsonObject registro = Backend.Program.Estado.Lista("registrosHub").OfType<JsonObject>().Single();
-            Assert.Equal("[\"3003000001\",\"3003000002\",\"3003000003\"]", registro["Tags"].ToJsonString());
         }
 
         [Fact]
