@@ -49,10 +49,6 @@ namespace PrivoTec.Fragments
             {
                 Cancelable = false;
             }
-            if (_textMensaje == null || _textMensaje.ToUpper().Equals("NO MOSTRAR"))
-            {
-                Dialog.Dismiss();
-            }
         }
 
         /// <summary>
@@ -64,6 +60,12 @@ namespace PrivoTec.Fragments
             SetStyle(DialogFragmentStyle.NoTitle, Resource.Style.Theme_Dialog);
             assets = _context.Assets;
             base.OnCreate(savedInstanceState);
+            // No message, or the "no mostrar" marker: the fragment makes no dialog, so nothing shows.
+            // This runs after base.OnCreate, which sets ShowsDialog for a shown fragment.
+            if (_textMensaje == null || _textMensaje.ToUpper().Equals("NO MOSTRAR"))
+            {
+                ShowsDialog = false;
+            }
         }
 
         /// <summary>

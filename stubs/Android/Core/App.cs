@@ -124,6 +124,8 @@ namespace Android.App
 		public const int StyleNoTitle = 1;
 		public Dialog Dialog { get; internal set; }
 		public bool Cancelable { get; set; } = true;
+		/// <summary>False (set once OnCreate has run, as on Android) leaves the fragment without a dialog: nothing shows.</summary>
+		public bool ShowsDialog { get; set; } = true;
 		internal int Theme;
 
 		public void SetStyle(DialogFragmentStyle style, int theme) { Theme = theme; }
@@ -133,7 +135,7 @@ namespace Android.App
 		public virtual void Show(FragmentManager manager, string tag)
 		{
 			Host.Post(() => Host.ShowDialogFragment(this, manager.activity, tag,
-				() => OnCreate(null), () => OnCreateDialog(null),
+				() => OnCreate(null), () => ShowsDialog ? OnCreateDialog(null) : null,
 				(inf) => OnCreateView(inf, null, null), (v) => { View = v; },
 				OnStart, (a, d) => { Activity = a; Tag = tag; Dialog = d; if (d != null) d.Cancelable = Cancelable; }));
 		}

@@ -257,13 +257,14 @@ namespace Android.App
 			return f != null ? f.Tag : f4 != null ? f4.Tag : null;
 		}
 
-		/// <summary>Shows a dialog fragment: OnCreate, OnCreateDialog, OnCreateView, then OnStart/OnResume.</summary>
+		/// <summary>Shows a dialog fragment: OnCreate, OnCreateDialog (none: nothing shows), OnCreateView, then OnStart/OnResume.</summary>
 		internal static void ShowDialogFragment(object fragment, Activity activity, string tag, Action onCreate, Func<Dialog> onCreateDialog,
 			Func<LayoutInflater, View> onCreateView, Action<View> viewCreated, Action start, Action<Activity, Dialog> attach)
 		{
 			attach(activity, null);
 			onCreate();
 			var dialog = onCreateDialog();
+			if (dialog == null) return;
 			attach(activity, dialog);
 			var view = onCreateView(new LayoutInflater(activity));
 			if (view != null) { dialog.SetContentView(view); viewCreated(view); }
