@@ -64,9 +64,24 @@ namespace PrivoTec.Fragments
 
         }
 
+        /// <summary>
+        /// The platform recreates the shown dialog through this constructor when it restores the
+        /// activity; the bundle to buy is not kept, so OnCreate closes the restored dialog.
+        /// </summary>
+        public DialogBolsas()
+        {
+        }
+
         public override void OnCreate(Bundle savedInstanceState)
         {
             base.SetStyle(DialogFragmentStyle.NoTitle, 16974128);
+            if (savedInstanceState != null)
+            {
+                base.OnCreate(savedInstanceState);
+                this.ShowsDialog = false;
+                this.Dismiss();
+                return;
+            }
             this.assets = this._context.Assets;
             base.OnCreate(savedInstanceState);
         }

@@ -37,12 +37,32 @@ namespace PrivoTec.Fragments
             this.Cancelable = false;
         }
 
+        /// <summary>
+        /// The platform recreates the shown dialog through this constructor when it restores the
+        /// activity; OnCreate then takes the texts back from OnSaveInstanceState.
+        /// </summary>
+        public DialogSessionTimeOut()
+        {
+        }
+
         public override void OnCreate (Bundle savedInstanceState)
         {
             
             SetStyle(DialogFragmentStyle.NoTitle, Android.Resource.Style.ThemeDeviceDefaultDialogNoActionBar);
+            if (savedInstanceState != null) {
+                this._context = Activity;
+                this._mensaje = savedInstanceState.GetString ("mensaje");
+                this._textButton = savedInstanceState.GetString ("textButton");
+            }
             assets = this._context.Assets;
             base.OnCreate (savedInstanceState);
+        }
+
+        public override void OnSaveInstanceState (Bundle outState)
+        {
+            base.OnSaveInstanceState (outState);
+            outState.PutString ("mensaje", _mensaje);
+            outState.PutString ("textButton", _textButton);
         }
 
         public override View OnCreateView (LayoutInflater inflater, ViewGroup container, Bundle savedInstanceState)

@@ -37,11 +37,29 @@ namespace PrivoTec.Fragments
 
         }
 
+        /// <summary>
+        /// The platform recreates the shown dialog through this constructor when it restores the
+        /// activity; OnCreate then takes the message back from OnSaveInstanceState.
+        /// </summary>
+        public DialogVerMasRoaming()
+        {
+        }
+
         public override void OnCreate (Bundle savedInstanceState)
         {
             SetStyle(DialogFragmentStyle.NoTitle, Android.Resource.Style.ThemeDeviceDefaultDialogNoActionBar);
+            if (savedInstanceState != null) {
+                this._context = Activity;
+                this._textMensaje = savedInstanceState.GetString ("mensaje");
+            }
             assets = this._context.Assets;
             base.OnCreate (savedInstanceState);
+        }
+
+        public override void OnSaveInstanceState (Bundle outState)
+        {
+            base.OnSaveInstanceState (outState);
+            outState.PutString ("mensaje", _textMensaje);
         }
 
         public override View OnCreateView (LayoutInflater inflater, ViewGroup container, Bundle savedInstanceState)

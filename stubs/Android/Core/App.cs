@@ -112,6 +112,7 @@ namespace Android.App
 		public virtual void OnCreate(Bundle savedInstanceState) { }
 		public virtual View OnCreateView(LayoutInflater inflater, ViewGroup container, Bundle savedInstanceState) { return null; }
 		public virtual void OnStart() { }
+		public virtual void OnSaveInstanceState(Bundle outState) { }
 		public virtual void OnDestroy() { }
 
 		public void StartActivity(Intent intent) { Activity.StartActivity(intent); }
