@@ -116,8 +116,10 @@ namespace PrivoTec.Fragments
             // underlying integer value.
             if(_idTipoLinea == Entity.Enumeradores.TiposLinea.Prepago.GetHashCode())
             {
-                validarSaldoSuficiente();
-                ComprarBolsaPrepago();
+                if (validarSaldoSuficiente())
+                {
+                    ComprarBolsaPrepago();
+                }
             }
             else
             {
@@ -213,14 +215,16 @@ namespace PrivoTec.Fragments
         /// <summary>
         /// Valida si el saldo de la cuenta es menor al costo del paquete inseparable a comprar
         /// </summary>
-        private void validarSaldoSuficiente()
+        private bool validarSaldoSuficiente()
         {
             ActionBarActivity contex = (ActionBarActivity)_context;
             if (_saldoactual < _costoTransaccion)
             {
                 new DialogGeneralCustomButton(contex, "Lo sentimos, no tienes saldo para realizar esta transacción", "RECARGAR", new Intent(contex, typeof(ActivityRecarga)),
                    true).Show(base.FragmentManager, "msg_valid1");
+                return false;
             }
+            return true;
         }
     }
 }

@@ -1,5 +1,6 @@
 using System.Linq;
 using System.Text.Json.Nodes;
+using System.Text.RegularExpressions;
 using Android.App;
 using Xunit;
 
@@ -114,6 +115,7 @@ namespace PrivoTec.Tests
             Abrir();
             Host.Tap("btnBolsaInseparables");
             Host.Tap("ACEPTAR");
+            Assert.Single(Regex.Matches(Pantalla, "no tienes saldo para realizar esta transacción"));
             Host.Tap("RECARGAR");
 
             Assert.Equal("ActivityRecarga", Actividad);
