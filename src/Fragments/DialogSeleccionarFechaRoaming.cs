@@ -6,6 +6,7 @@ using Android.Support.V7.App;
 using Android.Views;
 using Android.Widget;
 using System;
+using System.Globalization;
 using PrivoTec.Entity;
 using Android.Graphics;
 using PrivoTec.Utils;
@@ -87,7 +88,7 @@ namespace PrivoTec.Fragments
             ((TextView)fechaInicio).Enabled = false;
             ((TextView)fechaFin).Enabled = false;
 
-            ((TextView)fechaInicio).Text = DateTime.Now.ToString("MM/dd/yyyy");
+            ((TextView)fechaInicio).Text = DateTime.Now.ToString("MM/dd/yyyy", CultureInfo.InvariantCulture);
 
             // The no-end-date option is hidden for promotional packages, so _indefinido stays
             // false for them unless the hidden box is clicked.
@@ -103,7 +104,7 @@ namespace PrivoTec.Fragments
             if(bolsaRoaming.Promocional.ToLower().Equals("si")){
                 ((TextView)fechaFin).Text = bolsaRoaming.FechaFin;
             }else{
-                ((TextView)fechaFin).Text  = DateTime.Now.ToString ("MM/dd/yyyy");
+                ((TextView)fechaFin).Text  = DateTime.Now.ToString ("MM/dd/yyyy", CultureInfo.InvariantCulture);
             }
 
 
@@ -134,8 +135,8 @@ namespace PrivoTec.Fragments
                     // With no end date, the purchase runs from today to the same day fifteen years
                     // later. For example, a start of 03/10 of some year gives an end of 03/10
                     // fifteen years on.
-                    var fechaInicioIndefinida = DateTime.Now.ToString("MM/dd/yyyy");
-                    var fechaFinIndefinida = DateTime.Now.AddYears(15).ToString("MM/dd/yyyy");
+                    var fechaInicioIndefinida = DateTime.Now.ToString("MM/dd/yyyy", CultureInfo.InvariantCulture);
+                    var fechaFinIndefinida = DateTime.Now.AddYears(15).ToString("MM/dd/yyyy", CultureInfo.InvariantCulture);
 
 
                     if(bolsaRoaming.Promocional.ToLower().Equals("si")){
@@ -197,12 +198,12 @@ namespace PrivoTec.Fragments
                         // Today is formatted and parsed again to drop the time of day. Without
                         // this, a start date equal to today would compare as earlier than now and
                         // be rejected.
-                        DateTime hoy = DateTime.Parse(DateTime.Now.ToString("MM/dd/yyyy"));
-                        DateTime fechaInicioPromocional = DateTime.Parse(fechaInicio.Text);
-                        DateTime fechaFinPromocional = DateTime.Parse(fechaFin.Text);
+                        DateTime hoy = DateTime.ParseExact(DateTime.Now.ToString("MM/dd/yyyy", CultureInfo.InvariantCulture), "MM/dd/yyyy", CultureInfo.InvariantCulture);
+                        DateTime fechaInicioPromocional = DateTime.ParseExact(fechaInicio.Text, "MM/dd/yyyy", CultureInfo.InvariantCulture);
+                        DateTime fechaFinPromocional = DateTime.ParseExact(fechaFin.Text, "MM/dd/yyyy", CultureInfo.InvariantCulture);
 
-                        DateTime fechaInicioBolsaPromocional = DateTime.Parse(bolsaRoaming.FechaInicio);
-                        DateTime fechaFinBolsaPromocional    = DateTime.Parse(bolsaRoaming.FechaFin);
+                        DateTime fechaInicioBolsaPromocional = DateTime.ParseExact(bolsaRoaming.FechaInicio, "MM/dd/yyyy", CultureInfo.InvariantCulture);
+                        DateTime fechaFinBolsaPromocional    = DateTime.ParseExact(bolsaRoaming.FechaFin, "MM/dd/yyyy", CultureInfo.InvariantCulture);
 
                         // The promotional checks run in this order: start not before today, end
                         // not before today, start not after end, end not after the package's
@@ -263,11 +264,14 @@ namespace PrivoTec.Fragments
 
                         // Si las fechas de la tarifa promocional son correctas
 
-                        bolsaRoaming.FechaInicio = fechaInicioPromocional.ToString("MM/dd/yyyy");
-                        bolsaRoaming.FechaFin    = fechaFinPromocional.ToString("MM/dd/yyyy") ;
+                        string fechaFinBolsa = bolsaRoaming.FechaFin;
+                        bolsaRoaming.FechaInicio = fechaInicioPromocional.ToString("MM/dd/yyyy", CultureInfo.InvariantCulture);
+                        bolsaRoaming.FechaFin    = fechaFinPromocional.ToString("MM/dd/yyyy", CultureInfo.InvariantCulture) ;
 
                         resultado = await BolsasRoamingController.Instance.comprarBolsaRoaming(bolsaRoaming,
                             linea, numeroIdentificacion);
+                        // The package's own last day stays its limit for another try.
+                        bolsaRoaming.FechaFin = fechaFinBolsa;
 
                         // Verificamos que la cosulta al API de bolsas no devuelva error y nos traiga el dato esperado
                         if (resultado != null && resultado.ResultadoAccion.Equals("Roaming2"))
@@ -298,13 +302,13 @@ namespace PrivoTec.Fragments
                     }
 
                     // Validar si la fecha de inicio es superior a hoy
-                    var fechaActual = DateTime.Now.ToString("MM/dd/yyyy");
+                    var fechaActual = DateTime.Now.ToString("MM/dd/yyyy", CultureInfo.InvariantCulture);
 
                     // Si todo esta correcto capturamos la fecha de inicio y la de finalización
 
-                    DateTime today = DateTime.Parse(fechaActual);
-                    DateTime fechaInicioSeleccionada = DateTime.Parse( fechaInicio.Text);
-                    DateTime fechaFinSeleccionada = DateTime.Parse( fechaFin.Text);
+                    DateTime today = DateTime.ParseExact(fechaActual, "MM/dd/yyyy", CultureInfo.InvariantCulture);
+                    DateTime fechaInicioSeleccionada = DateTime.ParseExact( fechaInicio.Text, "MM/dd/yyyy", CultureInfo.InvariantCulture);
+                    DateTime fechaFinSeleccionada = DateTime.ParseExact( fechaFin.Text, "MM/dd/yyyy", CultureInfo.InvariantCulture);
 
                     // Non-promotional packages get the same first three checks but no upper limit
                     // on the end date.
@@ -349,15 +353,15 @@ namespace PrivoTec.Fragments
 
 
 
-                    bolsaRoaming.FechaInicio = fechaInicioSeleccionada.ToString("MM/dd/yyyy");
-                    bolsaRoaming.FechaFin    = fechaFinSeleccionada.ToString("MM/dd/yyyy") ;
+                    bolsaRoaming.FechaInicio = fechaInicioSeleccionada.ToString("MM/dd/yyyy", CultureInfo.InvariantCulture);
+                    bolsaRoaming.FechaFin    = fechaFinSeleccionada.ToString("MM/dd/yyyy", CultureInfo.InvariantCulture) ;
 
 
                     resultado = await BolsasRoamingController.Instance.comprarBolsaRoaming(bolsaRoaming,
                         linea, numeroIdentificacion);
 
                     // Verificamos que la cosulta al API de bolsas no devuelva error y nos traiga el dato esperado
-                    if (resultado.ResultadoAccion.Equals("Roaming2"))
+                    if (resultado != null && resultado.ResultadoAccion.Equals("Roaming2"))
                     {
 
                         dialog.Dismiss();
@@ -423,13 +427,13 @@ namespace PrivoTec.Fragments
         void OnFechaInicioSet (object sender, DatePickerDialog.DateSetEventArgs e)
         {
 
-            ((TextView)fechaInicio).Text = e.Date.ToString ("MM/dd/yyyy");
+            ((TextView)fechaInicio).Text = e.Date.ToString ("MM/dd/yyyy", CultureInfo.InvariantCulture);
 
         }
 
         void OnFechaFinSet (object sender, DatePickerDialog.DateSetEventArgs e)
         {
-            ((TextView)fechaFin).Text = e.Date.ToString ("MM/dd/yyyy");
+            ((TextView)fechaFin).Text = e.Date.ToString ("MM/dd/yyyy", CultureInfo.InvariantCulture);
         }
 
         /// <summary>

@@ -1,5 +1,6 @@
 using System;
 using System.Globalization;
+using System.Linq;
 using System.Threading.Tasks;
 using Android.App;
 using PrivoTec.Entity;
@@ -40,6 +41,36 @@ namespace PrivoTec.Tests
             Assert.Contains("Tu bolsa roaming ha sido comprada exitosamente", Pantalla);
             Assert.Equal(3000m, (decimal)Backend.Program.Estado.Linea("3001000001")["saldo"]);
             Assert.Equal(Dia(6, "MM/dd/yyyy"), Backend.Estado.Texto(Backend.Program.Estado.Lista("comprasRoaming")[0]["FechaFin"]));
+        }
+
+        [Fact]
+        public void ConFechasDiaPrimeroCompraLaBolsaYLaPromocional()
+        {
+            // The app's UI loop runs on its own thread, which takes the default culture.
+            CultureInfo cultura = CultureInfo.DefaultThreadCurrentCulture;
+            CultureInfo.DefaultThreadCurrentCulture = new CultureInfo("es-CO");
+            try
+            {
+                Backend.Program.Estado.Linea("3001000001")["saldo"] = 50000m;
+                AbrirRoaming();
+                foreach (int bolsa in new[] { 0, 2 })
+                {
+                    Host.Pick("listBolsasRoaming", bolsa);
+                    Host.Tap("imgCalendarioFechaFin");
+                    Host.TypeText("fecha", (DateTime.Today.Year + 1) + "-01-20");
+                    Host.Tap("OK");
+                    Host.Tap("ButtonActivar");
+                    Assert.Contains("Tu bolsa roaming ha sido comprada exitosamente", Pantalla);
+                    Host.Tap("VOLVER");
+                    Host.Tap("buttonCancelar");
+                }
+                Assert.Equal(new[] { "01/20/" + (DateTime.Today.Year + 1), "01/20/" + (DateTime.Today.Year + 1) },
+                    Backend.Program.Estado.Lista("comprasRoaming").Select(c => Backend.Estado.Texto(c["FechaFin"])));
+            }
+            finally
+            {
+                CultureInfo.DefaultThreadCurrentCulture = cultura;
+            }
         }
 
         [Fact]
