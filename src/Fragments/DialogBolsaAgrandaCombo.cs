@@ -151,10 +151,8 @@ namespace PrivoTec.Fragments
                         Received = System.DateTime.Now.Day.ToString("00") + "/" + System.DateTime.Now.Month.ToString("00") + "/" + System.DateTime.Now.Year.ToString("0000")
                     });
 
-                    // The message text shows the combo price, but the price passed on is the base
-                    // bundle's ValorBolsa, unlike the other branches.
                     DialogBolsas2 dialog2 = new DialogBolsas2(_context, "¡Ya tienes la Bolsa!", "Descontamos " + objBolsa.PrecioBolsaAgrandaTuCombo + " de tu saldo.", this,
-                    _linea, objBolsa.IdBolsaAgrandaCombo, objBolsa.ValorBolsa, _tab_bolsa, true);
+                    _linea, objBolsa.IdBolsaAgrandaCombo, objBolsa.PrecioBolsaAgrandaTuCombo, _tab_bolsa, true);
 
                     dialog2.Show(contex.FragmentManager, "dialog_bolsas2");
                 }

@@ -90,7 +90,7 @@ namespace PrivoTec.Fragments
         /// </summary>
         private async void btnCerrar_Click(object sender, System.EventArgs e)
         {
-            Dialog.Show();
+            Dialog.Dismiss();
             if (_intent != null)
             {
                 this.StartActivity(_intent);

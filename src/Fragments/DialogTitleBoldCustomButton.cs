@@ -63,18 +63,18 @@ namespace PrivoTec.Fragments
 
             // Si el mensaje en negrita viene vacio o null, no visualizamos, y ajustamos la ventan.
 
+            string textMensaje = _textMensaje;
             if (!String.IsNullOrEmpty (_textMsgNegrita)) {
                 labelMsgBold.Text           = _textMsgNegrita;
                 labelMsgBold.Visibility     = ViewStates.Visible;
             } else {
                 labelMsgBold.Visibility     = ViewStates.Gone;
                 // With no bold title, a blank line at the top of the body takes the title's place
-                // in the layout. _textMensaje is changed in place, so each new view creates
-                // another blank line.
-                _textMensaje = "   \n" + _textMensaje;
+                // in the layout.
+                textMensaje = "   \n" + _textMensaje;
             }
 
-            labelMsgNormal.Text         = _textMensaje;
+            labelMsgNormal.Text         = textMensaje;
             btnCerrar.Text              = _textButton;
 
             btnCerrar.Click += btnCerrar_Click;
