@@ -113,6 +113,7 @@ namespace Android.App
 		public virtual void OnCreate(Bundle savedInstanceState) { }
 		public virtual View OnCreateView(LayoutInflater inflater, ViewGroup container, Bundle savedInstanceState) { return null; }
 		public virtual void OnStart() { }
+		public virtual void OnSaveInstanceState(Bundle outState) { }
 		public virtual void OnDestroy() { }
 
 		public void StartActivity(Intent intent) { Activity.StartActivity(intent); }
@@ -125,6 +126,8 @@ namespace Android.App
 		public const int StyleNoTitle = 1;
 		public Dialog Dialog { get; internal set; }
 		public bool Cancelable { get; set; } = true;
+		/// <summary>False (set once OnCreate has run, as on Android) leaves the fragment without a dialog: nothing shows.</summary>
+		public bool ShowsDialog { get; set; } = true;
 		internal int Theme;
 
 		public void SetStyle(DialogFragmentStyle style, int theme) { Theme = theme; }
@@ -134,7 +137,7 @@ namespace Android.App
 		public virtual void Show(FragmentManager manager, string tag)
 		{
 			Host.Post(() => Host.ShowDialogFragment(this, manager.activity, tag,
-				() => OnCreate(null), () => OnCreateDialog(null),
+				() => OnCreate(null), () => ShowsDialog ? OnCreateDialog(null) : null,
 				(inf) => OnCreateView(inf, null, null), (v) => { View = v; },
 				OnStart, (a, d) => { Activity = a; Tag = tag; Dialog = d; if (d != null) d.Cancelable = Cancelable; }));
 		}
