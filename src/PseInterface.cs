@@ -70,55 +70,55 @@ namespace PrivoTec
                         {
                             MensajesController.Instance.saveMensaje(contex, new MensajeEntity { Id = -1, Linea = _linea.Replace("-", string.Empty), ShortMessage = "Tu recarga ha sido exitosa.", LongMessage = result.Mensaje, Read = false, Received = DateTime.Now.Day.ToString("00") + "/" + DateTime.Now.Month.ToString("00") + "/" + DateTime.Now.Year.ToString("0000") });
 
-                            new DialogTitleBoldCustomButton(contex, "Tu recarga ha sido exitosa.", result.Mensaje, "VOLVER", intentRecarga).Show(((Android.App.Activity)contex).FragmentManager, "msg_result");
+                            new DialogTitleBoldCustomButton(contex, "Tu recarga ha sido exitosa.", result.Mensaje, "VOLVER", intentRecarga).Show(contex.FragmentManager, "msg_result");
                         }
                         else
                         {
-                            new DialogTitleBoldCustomButton(contex, "Lo sentimos.", "Tu recarga no ha sido aprobada.", "VOLVER", intentRecarga).Show(((Android.App.Activity)contex).FragmentManager, "msg_recargaerror");
+                            new DialogTitleBoldCustomButton(contex, "Lo sentimos.", "Tu recarga no ha sido aprobada.", "VOLVER", intentRecarga).Show(contex.FragmentManager, "msg_recargaerror");
                         }
                     }
                     else
                     {
-                        new DialogTitleBoldCustomButton(contex, "Lo sentimos.", "Tu recarga no ha sido aprobada.", "VOLVER", intentRecarga).Show(((Android.App.Activity)contex).FragmentManager, "msg_recargaerror");
+                        new DialogTitleBoldCustomButton(contex, "Lo sentimos.", "Tu recarga no ha sido aprobada.", "VOLVER", intentRecarga).Show(contex.FragmentManager, "msg_recargaerror");
                     }
                 }
                 else
                 {
                     MensajesController.Instance.saveMensaje(contex, new MensajeEntity { Id = -1, Linea = _linea.Replace("-", string.Empty), ShortMessage = "Pago factura", LongMessage = "Tu transacción ha sido exitosa,\n el pago se reflejará en las\n próximas 48 horas.", Read = false, Received = DateTime.Now.Day.ToString("00") + "/" + DateTime.Now.Month.ToString("00") + "/" + DateTime.Now.Year.ToString("0000") });
-                    new DialogGeneralCustomButton(contex, "Tu transacción ha sido exitosa,\n el pago se reflejará en las\n próximas 48 horas.", "ACEPTAR", intentFactura, true).Show(((Android.App.Activity)contex).FragmentManager, "msg_result");
+                    new DialogGeneralCustomButton(contex, "Tu transacción ha sido exitosa,\n el pago se reflejará en las\n próximas 48 horas.", "ACEPTAR", intentFactura, true).Show(contex.FragmentManager, "msg_result");
                 }
             }
             else if (polTransactionState == "6" && polResponseCode == "5")
             {
                 if (_volver.Equals("view_recarga"))
                 {
-                    new DialogTitleBoldCustomButton(contex, "Lo sentimos.", "Tu recarga no ha sido aprobada.", "VOLVER", intentRecarga).Show(((Android.App.Activity)contex).FragmentManager, "msg_recargaerror");
+                    new DialogTitleBoldCustomButton(contex, "Lo sentimos.", "Tu recarga no ha sido aprobada.", "VOLVER", intentRecarga).Show(contex.FragmentManager, "msg_recargaerror");
                 }
                 else if (_volver.Equals("view_factura"))
                 {
-                    new DialogTitleBoldCustomButton(contex, "Lo sentimos.", "Tu transacción no ha sido aprobada.", "VOLVER", intentFactura).Show(((Android.App.Activity)contex).FragmentManager, "msg_recargaerror");
+                    new DialogTitleBoldCustomButton(contex, "Lo sentimos.", "Tu transacción no ha sido aprobada.", "VOLVER", intentFactura).Show(contex.FragmentManager, "msg_recargaerror");
                 }
             }
             else if (polTransactionState == "6" && polResponseCode == "4")
             {
                 if (_volver.Equals("view_recarga"))
                 {
-                    new DialogTitleBoldCustomButton(contex, "Lo sentimos.", "Tu recarga no ha sido aprobada.", "VOLVER", intentRecarga).Show(((Android.App.Activity)contex).FragmentManager, "msg_recargaerror");
+                    new DialogTitleBoldCustomButton(contex, "Lo sentimos.", "Tu recarga no ha sido aprobada.", "VOLVER", intentRecarga).Show(contex.FragmentManager, "msg_recargaerror");
                 }
                 else if (_volver.Equals("view_factura"))
                 {
-                    new DialogTitleBoldCustomButton(contex, "Lo sentimos.", "Tu transacción no ha sido aprobada.", "VOLVER", intentFactura).Show(((Android.App.Activity)contex).FragmentManager, "msg_recargaerror");
+                    new DialogTitleBoldCustomButton(contex, "Lo sentimos.", "Tu transacción no ha sido aprobada.", "VOLVER", intentFactura).Show(contex.FragmentManager, "msg_recargaerror");
                 }
             }
             else if (polTransactionState == "12" && polResponseCode == "9994")
             {
                 if (_volver.Equals("view_recarga"))
                 {
-                    new DialogTitleBoldCustomButton(contex, "Lo sentimos.", "Tu recarga no ha sido aprobada.", "VOLVER", intentRecarga).Show(((Android.App.Activity)contex).FragmentManager, "msg_recargaerror");
+                    new DialogTitleBoldCustomButton(contex, "Lo sentimos.", "Tu recarga no ha sido aprobada.", "VOLVER", intentRecarga).Show(contex.FragmentManager, "msg_recargaerror");
                 }
                 else if (_volver.Equals("view_factura"))
                 {
-                    new DialogTitleBoldCustomButton(contex, "Lo sentimos.", "Tu transacción no ha sido aprobada.", "VOLVER", intentFactura).Show(((Android.App.Activity)contex).FragmentManager, "msg_recargaerror");
+                    new DialogTitleBoldCustomButton(contex, "Lo sentimos.", "Tu transacción no ha sido aprobada.", "VOLVER", intentFactura).Show(contex.FragmentManager, "msg_recargaerror");
                 }
             }
         }
