@@ -129,7 +129,7 @@ namespace PrivoTec
             textContrasenaAuth = (EditText)FindViewById(Resource.Id.textContraseñaAuth);
             radioRecordarme = (AppCompatRadioButton)FindViewById(Resource.Id.radioRecordarme);
             buttonIngresarAuth = (Button)FindViewById(Resource.Id.buttonIngresarAuth);
-            imgHeader = (ImageView)FindViewById<ImageView>(Resource.Id.imgHeader);
+            imgHeader = FindViewById<ImageView>(Resource.Id.imgHeader);
             labelIngresConTusDatos = (TextView)FindViewById(Resource.Id.labelIngresaConTusDatos);
             labelCedulaAuth = (TextView)FindViewById(Resource.Id.labelCedulaAuth);
             labelContrasenaAuth = (TextView)FindViewById(Resource.Id.labelContrasenaAuth);
@@ -2017,7 +2017,7 @@ namespace PrivoTec
             mCallBackManager.OnActivityResult(requestCode, (int)resultCode, data);
             if (requestCode == 0)
             {
-                if ((int)resultCode == -1)
+                if (resultCode == Result.Ok)
                 {
                     if (!ConstantsConfigurationList.mGoogleApiClient.IsConnecting)
                     {
