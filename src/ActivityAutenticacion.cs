@@ -166,8 +166,7 @@ namespace PrivoTec
             labelRegistrarme.Click += labelRegistrarme_Click;
             roundedRightPass.Click += RoundedRightPass_Click;
 
-            var version1 = PackageManager.GetPackageInfo(PackageName, 0).VersionName;
-            labelVersion.Text = "Versión " + version1;
+            labelVersion.Text = "Versión " + PackageManager.GetPackageInfo(PackageName, 0).VersionName;
             LoginEntityLocalDB localUser = loginController.getLoginLocalDB();
 
             if (localUser != null && localUser.Rercordar)
@@ -2569,7 +2568,7 @@ namespace PrivoTec
                 }
                 else
                 {
-                    string url1 = ConstantsConfigurationList.ENDPOINT_GOOGLE_TOKEN;
+                    string tokenUrl = ConstantsConfigurationList.ENDPOINT_GOOGLE_TOKEN;
                     string callbackURL = "https://selfcare.example/ingreso/GoogleLoginCallback";
                     FormUrlEncodedContent formContent = new FormUrlEncodedContent(new[] {
                         new KeyValuePair<string, string>("code", code),
@@ -2579,14 +2578,14 @@ namespace PrivoTec
                         new KeyValuePair<string, string>("grant_type", "authorization_code"),
                     });
                     string respuesta = new HttpClient()
-                            .PostAsync(url1, formContent)
+                            .PostAsync(tokenUrl, formContent)
                             .Result.Content.ReadAsStringAsync().Result;
 
                     var anon = new { access_token = "" };
 
-                    var userFace = JsonConvert.DeserializeAnonymousType(respuesta, anon);
+                    var tokenGoogle = JsonConvert.DeserializeAnonymousType(respuesta, anon);
                     view.Visibility = Android.Views.ViewStates.Gone;
-                    string Token = "Google-" + userFace.access_token;
+                    string Token = "Google-" + tokenGoogle.access_token;
 
                     Intent ActividadIntento = new Intent(context, typeof(ActivitySMSAuth));
                     ActividadIntento.PutExtra("Token", Token);
