@@ -49,7 +49,7 @@ namespace PrivoTec
         MarkerOptions _markerActual = null;
         Marker _pinActual;
 
-        DialogGeneralCustomButton dialog1;
+        DialogGeneralCustomButton dialogSinUbicacion;
         List<TiendaEntity> listRenderTiendas;
 
         NetworkStatus _networkUtility;
@@ -86,7 +86,7 @@ namespace PrivoTec
             fontRegular = CustomTypeFace.SourceSansProRegular;
             fontLight = CustomTypeFace.SourceSansProLight;
 
-            dialog1 = new DialogGeneralCustomButton(this,
+            dialogSinUbicacion = new DialogGeneralCustomButton(this,
                "Ubicación no encontrada, Verifique si tiene conexion a Internet",
                "Cerrar",
                null, true);
@@ -332,11 +332,11 @@ namespace PrivoTec
 
         public void OnProviderDisabled(string provider)
         {
-            DialogGeneralCustomButton dialog1 = new DialogGeneralCustomButton(this,
+            DialogGeneralCustomButton dialogSinInternet = new DialogGeneralCustomButton(this,
               ConstantsConfigurationList.MensajeSinConexionInternet,
               "CONTINUAR",
               null, true);
-            dialog1.Show(FragmentManager, "dialog_sinInternet");
+            dialogSinInternet.Show(FragmentManager, "dialog_sinInternet");
         }
 
         public void OnProviderEnabled(string provider)

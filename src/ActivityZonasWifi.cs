@@ -71,11 +71,11 @@ namespace PrivoTec {
       fontLight = CustomTypeFace.SourceSansProLight;
 
       if (!_networkUtility.existeConexionInternet(this)) {
-        DialogGeneralCustomButton dialog1 = new DialogGeneralCustomButton(this,
+        DialogGeneralCustomButton dialogSinInternet = new DialogGeneralCustomButton(this,
           ConstantsConfigurationList.MensajeSinConexionInternet,
           "CONTINUAR",
           null, true);
-        dialog1.Show(FragmentManager, "dialog_sinInternet");
+        dialogSinInternet.Show(FragmentManager, "dialog_sinInternet");
       }
 
       setUpMap();

@@ -49,7 +49,7 @@ namespace PrivoTec
 		private string providerLocation;
 		private MarkerOptions _markerActual;
 		private Marker _pinActual;
-		private DialogGeneralCustomButton dialog1;
+		private DialogGeneralCustomButton dialogSinUbicacion;
 		private List<ZonaWifiEntity> listRenderZonas;
 		private NetworkStatus _networkUtility;
 		private DialogCargando dialog;
@@ -91,7 +91,7 @@ namespace PrivoTec
 			fontRegular = CustomTypeFace.SourceSansProRegular;
 			fontLight = CustomTypeFace.SourceSansProLight;
 
-			dialog1 = new DialogGeneralCustomButton(this, "Ubicación no encontrada, Verifique si tiene conexion a Internet", "Cerrar", null, true);
+			dialogSinUbicacion = new DialogGeneralCustomButton(this, "Ubicación no encontrada, Verifique si tiene conexion a Internet", "Cerrar", null, true);
 			dialog = new DialogCargando(this);
 			dialog.Show();
 
@@ -260,7 +260,7 @@ namespace PrivoTec
 				}
 				else
 				{
-					dialog1.Show(FragmentManager, "mensaje");
+					dialogSinUbicacion.Show(FragmentManager, "mensaje");
 				}
 			}
 			catch (Exception e)
@@ -275,7 +275,7 @@ namespace PrivoTec
 				{
 					countErrors++;
 					Log.Error("zonas: " + System.Reflection.MethodInfo.GetCurrentMethod().Name, e.ToString());
-					dialog1.Show(FragmentManager, "mensaje");
+					dialogSinUbicacion.Show(FragmentManager, "mensaje");
 				}
 				else
 				{
