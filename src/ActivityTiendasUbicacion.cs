@@ -80,7 +80,7 @@ namespace PrivoTec
             SupportActionBar.SetHomeButtonEnabled(true);
             SupportActionBar.SetHomeAsUpIndicator(Resource.Drawable.arrow_white);
             SupportActionBar.SetDisplayShowTitleEnabled(false);
-            mToolbar.SetNavigationOnClickListener(this); var a = Assets;
+            mToolbar.SetNavigationOnClickListener(this);
             CustomTypeFace.Contexto = this;
             fontBold = CustomTypeFace.SourceSansProBold;
             fontRegular = CustomTypeFace.SourceSansProRegular;

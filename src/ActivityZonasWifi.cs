@@ -60,7 +60,7 @@ namespace PrivoTec {
       SupportActionBar.SetHomeButtonEnabled(true);
       SupportActionBar.SetHomeAsUpIndicator(Resource.Drawable.arrow_white);
       SupportActionBar.SetDisplayShowTitleEnabled(false);
-      mToolbar.SetNavigationOnClickListener(this); var a = Assets;
+      mToolbar.SetNavigationOnClickListener(this);
       CustomTypeFace.Contexto = this;
       // The session timer is stopped only when the screen is not opened from "info_ConLogin".
       if (!str_volver.Equals("info_ConLogin")) {

@@ -84,8 +84,6 @@ namespace PrivoTec
 			SupportActionBar.SetDisplayShowTitleEnabled(false);
 			mToolbar.SetNavigationOnClickListener(this);
 
-			var assets = Assets;
-
 			CustomTypeFace.Contexto = this;
 			fontBold = CustomTypeFace.SourceSansProBold;
 			fontRegular = CustomTypeFace.SourceSansProRegular;

@@ -87,7 +87,6 @@ namespace PrivoTec.Views
             dialog = new DialogCargando(this);
             _networkUtility = new NetworkStatus();
 
-            var assetsRegular = this.Assets;
             CustomTypeFace.Contexto = this;
 
             fuenteSELNORIARegular = CustomTypeFace.SourceSansProRegular;
