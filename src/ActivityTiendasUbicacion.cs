@@ -49,7 +49,7 @@ namespace PrivoTec
         MarkerOptions _markerActual = null;
         Marker _pinActual;
 
-        DialogGeneralCustomButton dialog1;
+        DialogGeneralCustomButton dialogSinUbicacion;
         List<TiendaEntity> listRenderTiendas;
 
         NetworkStatus _networkUtility;
@@ -80,13 +80,13 @@ namespace PrivoTec
             SupportActionBar.SetHomeButtonEnabled(true);
             SupportActionBar.SetHomeAsUpIndicator(Resource.Drawable.arrow_white);
             SupportActionBar.SetDisplayShowTitleEnabled(false);
-            mToolbar.SetNavigationOnClickListener(this); var a = Assets;
+            mToolbar.SetNavigationOnClickListener(this);
             CustomTypeFace.Contexto = this;
             fontBold = CustomTypeFace.SourceSansProBold;
             fontRegular = CustomTypeFace.SourceSansProRegular;
             fontLight = CustomTypeFace.SourceSansProLight;
 
-            dialog1 = new DialogGeneralCustomButton(this,
+            dialogSinUbicacion = new DialogGeneralCustomButton(this,
                "Ubicación no encontrada, Verifique si tiene conexion a Internet",
                "Cerrar",
                null, true);
@@ -332,11 +332,11 @@ namespace PrivoTec
 
         public void OnProviderDisabled(string provider)
         {
-            DialogGeneralCustomButton dialog1 = new DialogGeneralCustomButton(this,
+            DialogGeneralCustomButton dialogSinInternet = new DialogGeneralCustomButton(this,
               ConstantsConfigurationList.MensajeSinConexionInternet,
               "CONTINUAR",
               null, true);
-            dialog1.Show(FragmentManager, "dialog_sinInternet");
+            dialogSinInternet.Show(FragmentManager, "dialog_sinInternet");
         }
 
         public void OnProviderEnabled(string provider)

@@ -49,7 +49,7 @@ namespace PrivoTec
 		private string providerLocation;
 		private MarkerOptions _markerActual;
 		private Marker _pinActual;
-		private DialogGeneralCustomButton dialog1;
+		private DialogGeneralCustomButton dialogSinUbicacion;
 		private List<ZonaWifiEntity> listRenderZonas;
 		private NetworkStatus _networkUtility;
 		private DialogCargando dialog;
@@ -84,14 +84,12 @@ namespace PrivoTec
 			SupportActionBar.SetDisplayShowTitleEnabled(false);
 			mToolbar.SetNavigationOnClickListener(this);
 
-			var assets = Assets;
-
 			CustomTypeFace.Contexto = this;
 			fontBold = CustomTypeFace.SourceSansProBold;
 			fontRegular = CustomTypeFace.SourceSansProRegular;
 			fontLight = CustomTypeFace.SourceSansProLight;
 
-			dialog1 = new DialogGeneralCustomButton(this, "Ubicación no encontrada, Verifique si tiene conexion a Internet", "Cerrar", null, true);
+			dialogSinUbicacion = new DialogGeneralCustomButton(this, "Ubicación no encontrada, Verifique si tiene conexion a Internet", "Cerrar", null, true);
 			dialog = new DialogCargando(this);
 			dialog.Show();
 
@@ -260,7 +258,7 @@ namespace PrivoTec
 				}
 				else
 				{
-					dialog1.Show(FragmentManager, "mensaje");
+					dialogSinUbicacion.Show(FragmentManager, "mensaje");
 				}
 			}
 			catch (Exception e)
@@ -275,7 +273,7 @@ namespace PrivoTec
 				{
 					countErrors++;
 					Log.Error("zonas: " + System.Reflection.MethodInfo.GetCurrentMethod().Name, e.ToString());
-					dialog1.Show(FragmentManager, "mensaje");
+					dialogSinUbicacion.Show(FragmentManager, "mensaje");
 				}
 				else
 				{
