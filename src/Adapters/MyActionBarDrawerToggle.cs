@@ -41,16 +41,16 @@ namespace PrivoTec.Adapters
             // other view or adapter type throws an InvalidCastException here.
             if (null != ((ListView)drawerView).Adapter)
             {
-                var d = (System.Collections.Generic.List<Entity.MenuNavegacionEntity>)((MenuNavegacionAdapter)((ListView)drawerView).Adapter).drawerItemList;
-                if (null != d && d.Count > 0)
+                var menuItems = ((MenuNavegacionAdapter)((ListView)drawerView).Adapter).drawerItemList;
+                if (null != menuItems && menuItems.Count > 0)
                 {
                     // _drawerList is public and never set in the constructor, so the caller must
                     // assign it before the drawer first opens or this line throws.
-                    _drawerList.Adapter = new MenuNavegacionAdapter(mHostActivity, 2131361891, d);
+                    _drawerList.Adapter = new MenuNavegacionAdapter(mHostActivity, Resource.Layout.item_menu_navegacion, menuItems);
                     // The line type is read from the first menu item only, so every item is
                     // expected to share it; an empty list skips this whole block.
-                    PrivoTec.Utils.GeneralsFunctionsForActivities.IdTipoLinea = System.Convert.ToInt32(d[0].IdTipoLinea);
-                    PrivoTec.Utils.GeneralsFunctionsForActivities._ListItemsMenu = d;
+                    PrivoTec.Utils.GeneralsFunctionsForActivities.IdTipoLinea = System.Convert.ToInt32(menuItems[0].IdTipoLinea);
+                    PrivoTec.Utils.GeneralsFunctionsForActivities._ListItemsMenu = menuItems;
                     PrivoTec.Utils.GeneralsFunctionsForActivities.mDrawerlayout = this._drawerLayout;
                     PrivoTec.Utils.GeneralsFunctionsForActivities.drawerList = this._drawerList;
                     PrivoTec.Utils.GeneralsFunctionsForActivities._Context = mHostActivity;
