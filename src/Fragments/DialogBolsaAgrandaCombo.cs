@@ -65,8 +65,8 @@ namespace PrivoTec.Fragments
 
         public override void OnCreate(Bundle savedInstanceState)
         {
-            // NoTitle drops the dialog title bar; the numeric theme id is passed as it stands.
-            base.SetStyle(DialogFragmentStyle.NoTitle, 16974128);
+            // NoTitle drops the dialog title bar.
+            base.SetStyle(DialogFragmentStyle.NoTitle, Android.Resource.Style.ThemeDeviceDefaultDialogNoActionBar);
             this.assets = this._context.Assets;
             // The style has to be set before base.OnCreate for the dialog to pick it up.
             base.OnCreate(savedInstanceState);

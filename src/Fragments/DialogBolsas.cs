@@ -74,7 +74,7 @@ namespace PrivoTec.Fragments
 
         public override void OnCreate(Bundle savedInstanceState)
         {
-            base.SetStyle(DialogFragmentStyle.NoTitle, 16974128);
+            base.SetStyle(DialogFragmentStyle.NoTitle, Android.Resource.Style.ThemeDeviceDefaultDialogNoActionBar);
             if (savedInstanceState != null)
             {
                 base.OnCreate(savedInstanceState);

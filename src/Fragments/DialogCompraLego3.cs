@@ -39,7 +39,7 @@ namespace PrivoTec.Fragments
 
         public override void OnCreate(Bundle savedInstanceState)
         {
-            base.SetStyle(DialogFragmentStyle.NoTitle, 16974128);
+            base.SetStyle(DialogFragmentStyle.NoTitle, Android.Resource.Style.ThemeDeviceDefaultDialogNoActionBar);
             this.assets = this._context.Assets;
             base.OnCreate(savedInstanceState);
         }

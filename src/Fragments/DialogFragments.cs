@@ -46,7 +46,7 @@ namespace PrivoTec.Fragments
         }
         public override void OnCreate(Bundle savedInstanceState)
         {
-            this.SetStyle(DialogFragmentStyle.NoTitle, 16974128);
+            this.SetStyle(DialogFragmentStyle.NoTitle, Android.Resource.Style.ThemeDeviceDefaultDialogNoActionBar);
             assets = _context.Assets;
             base.OnCreate(savedInstanceState);
 
@@ -378,7 +378,7 @@ namespace PrivoTec.Fragments
         }
         public override void OnCreate(Bundle savedInstanceState)
         {
-            SetStyle(Android.Support.V4.App.DialogFragment.StyleNoTitle, 16974128);
+            SetStyle(Android.Support.V4.App.DialogFragment.StyleNoTitle, Android.Resource.Style.ThemeDeviceDefaultDialogNoActionBar);
             assets = _context.Assets;
             base.OnCreate(savedInstanceState);
 
@@ -435,7 +435,7 @@ namespace PrivoTec.Fragments
         }
         public override void OnCreate(Bundle savedInstanceState)
         {
-            this.SetStyle(DialogFragmentStyle.NoTitle, 16974128);
+            this.SetStyle(DialogFragmentStyle.NoTitle, Android.Resource.Style.ThemeDeviceDefaultDialogNoActionBar);
             // Whichever constructor was used, this picks the context that was set, since the other
             // one is left null.
             assets = (_context ?? _context2).Assets;
@@ -502,7 +502,7 @@ namespace PrivoTec.Fragments
         }
         public override void OnCreate(Bundle savedInstanceState)
         {
-            this.SetStyle(DialogFragmentStyle.NoTitle, 16974128);
+            this.SetStyle(DialogFragmentStyle.NoTitle, Android.Resource.Style.ThemeDeviceDefaultDialogNoActionBar);
             assets = _context.Assets;
             base.OnCreate(savedInstanceState);
 
@@ -554,7 +554,7 @@ namespace PrivoTec.Fragments
         }
         public override void OnCreate(Bundle savedInstanceState)
         {
-            this.SetStyle(DialogFragmentStyle.NoTitle, 16974128);
+            this.SetStyle(DialogFragmentStyle.NoTitle, Android.Resource.Style.ThemeDeviceDefaultDialogNoActionBar);
             assets = _context.Assets;
             base.OnCreate(savedInstanceState);
 
