@@ -85,10 +85,10 @@ namespace PrivoTec.Fragments
             imgCalendarioFechaInicio = v.FindViewById<ImageView> (Resource.Id.imgCalendarioFechaInicio);
             imgCalendarioFechaFin    = v.FindViewById<ImageView> (Resource.Id.imgCalendarioFechaFin);
 
-            ((TextView)fechaInicio).Enabled = false;
-            ((TextView)fechaFin).Enabled = false;
+            fechaInicio.Enabled = false;
+            fechaFin.Enabled = false;
 
-            ((TextView)fechaInicio).Text = DateTime.Now.ToString("MM/dd/yyyy", CultureInfo.InvariantCulture);
+            fechaInicio.Text = DateTime.Now.ToString("MM/dd/yyyy", CultureInfo.InvariantCulture);
 
             // The no-end-date option is hidden for promotional packages, so _indefinido stays
             // false for them unless the hidden box is clicked.
@@ -102,9 +102,9 @@ namespace PrivoTec.Fragments
             // A promotional package starts with the end field set to its own last allowed day. Any
             // other package starts with today.
             if(bolsaRoaming.Promocional.ToLower().Equals("si")){
-                ((TextView)fechaFin).Text = bolsaRoaming.FechaFin;
+                fechaFin.Text = bolsaRoaming.FechaFin;
             }else{
-                ((TextView)fechaFin).Text  = DateTime.Now.ToString ("MM/dd/yyyy", CultureInfo.InvariantCulture);
+                fechaFin.Text  = DateTime.Now.ToString ("MM/dd/yyyy", CultureInfo.InvariantCulture);
             }
 
 
@@ -427,13 +427,13 @@ namespace PrivoTec.Fragments
         void OnFechaInicioSet (object sender, DatePickerDialog.DateSetEventArgs e)
         {
 
-            ((TextView)fechaInicio).Text = e.Date.ToString ("MM/dd/yyyy", CultureInfo.InvariantCulture);
+            fechaInicio.Text = e.Date.ToString ("MM/dd/yyyy", CultureInfo.InvariantCulture);
 
         }
 
         void OnFechaFinSet (object sender, DatePickerDialog.DateSetEventArgs e)
         {
-            ((TextView)fechaFin).Text = e.Date.ToString ("MM/dd/yyyy", CultureInfo.InvariantCulture);
+            fechaFin.Text = e.Date.ToString ("MM/dd/yyyy", CultureInfo.InvariantCulture);
         }
 
         /// <summary>
@@ -443,12 +443,12 @@ namespace PrivoTec.Fragments
         void imgCheckIndefinido_Click (object sender, EventArgs e) {
 
             if (!_indefinido) {
-                ((ImageView)checkIndefinido).SetBackgroundResource (Resource.Drawable.checkBox_checked);
+                checkIndefinido.SetBackgroundResource (Resource.Drawable.checkBox_checked);
                 _indefinido = true;
 
             } else {
                 _indefinido = false;
-                ((ImageView)checkIndefinido).SetBackgroundResource (Resource.Drawable.checkbox_sinchequear);
+                checkIndefinido.SetBackgroundResource (Resource.Drawable.checkbox_sinchequear);
             }
         }
     }
