@@ -22,9 +22,9 @@ namespace PrivoTec.Fragments
             string _textMsgNegrita;
             string _textMensaje;
             /// <summary>
-            /// Named as an intent but holds the calling dialog; it is stored and not used here.
+            /// The calling dialog; it is stored and not used here.
             /// </summary>
-            DialogFragment _intent;
+            DialogFragment _dialogOrigen;
             string _linea;
             string _idBolsa;
             string _valorBolsa;
@@ -35,12 +35,12 @@ namespace PrivoTec.Fragments
             Typeface fontSemibold = CustomTypeFace.SourceSansProSemiBold;
             Typeface fontLight = CustomTypeFace.SourceSansProLight;
 
-            public DialogBolsas2(Context context, string textMsgNegrita, string textMensaje, DialogFragment action, string linea, string idBolsa, string valorBolsa, TabsBolsas tab_bolsa, bool recargarVista)
+            public DialogBolsas2(Context context, string textMsgNegrita, string textMensaje, DialogFragment dialogOrigen, string linea, string idBolsa, string valorBolsa, TabsBolsas tab_bolsa, bool recargarVista)
             {
                 this._context = context;
                 this._textMsgNegrita = textMsgNegrita;
                 this._textMensaje = textMensaje;
-                this._intent = action;
+                this._dialogOrigen = dialogOrigen;
                 this._linea = linea;
                 this._idBolsa = idBolsa;
                 this._valorBolsa = valorBolsa;
