@@ -50,22 +50,22 @@ namespace PrivoTec.Fragments
 
             Button btnComprar = view.FindViewById<Button>(Resource.Id.btnComprarLego);
 
-            TextView textViewMnesaje = view.FindViewById<TextView>(Resource.Id.txtmensaje4);
-            textViewMnesaje.SetTypeface(fontLight, fontLight.Style);
+            TextView textViewMensaje = view.FindViewById<TextView>(Resource.Id.txtmensaje4);
+            textViewMensaje.SetTypeface(fontLight, fontLight.Style);
 
             // The light font is applied with the semibold font's style flags.
             btnComprar.SetTypeface(fontLight, fontSemibold.Style);
 
-            textViewMnesaje.Text = this._textMensaje;
+            textViewMensaje.Text = this._textMensaje;
             btnComprar.Text = this._textButton;
 
-            // The handler name says close, but it only opens the browser; the dialog stays up.
-            btnComprar.Click += btnCerrar_Click;
+            // The handler only opens the browser; the dialog stays up.
+            btnComprar.Click += btnComprar_Click;
 
             return view;
         }
 
-        void btnCerrar_Click(object sender, EventArgs e)
+        void btnComprar_Click(object sender, EventArgs e)
         {
             NativeBrowser browserSelnoria = new NativeBrowser();
 
