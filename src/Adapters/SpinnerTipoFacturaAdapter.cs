@@ -78,10 +78,10 @@ namespace PrivoTec.Adapters
          {
              // The opened row wraps the text in a LinearLayout so the text is centred within the
              // row and not only inside its own bounds.
-             LinearLayout x = new LinearLayout(_context);
-             x.SetGravity(GravityFlags.Center);
-             x.SetHorizontalGravity(GravityFlags.CenterHorizontal);
-             x.SetVerticalGravity(GravityFlags.CenterVertical);
+             LinearLayout layout = new LinearLayout(_context);
+             layout.SetGravity(GravityFlags.Center);
+             layout.SetHorizontalGravity(GravityFlags.CenterHorizontal);
+             layout.SetVerticalGravity(GravityFlags.CenterVertical);
              TextView v = new TextView(_context);
                 v.SetTextColor(Color.Rgb(102, 102, 102));
                 v.SetText(_collectionViewModel[position].TipoFactura, TextView.BufferType.Normal);
@@ -108,8 +108,8 @@ namespace PrivoTec.Adapters
 
                 // The container is returned instead of the TextView, so code that expects a
                 // TextView row will not get one.
-                x.AddView(v);
-                return x;
+                layout.AddView(v);
+                return layout;
          }
 
          private View GetCustomView(int position, View convertView, ViewGroup parent, bool dropdown)
