@@ -53,12 +53,12 @@ namespace PrivoTec.Manager
         public async Task<MensajesAppEntity> pasarSaldo(PasaSaldoEntity data)
         {
 
-            Dictionary<string, string> parameters = new Dictionary<string, string>();
-            // Sent as InvokeApiAsync query parameters, not HTTP headers; the backend must read the
-            // token and fingerprint from the query string.
-            parameters.Add("ZUMO-API-VERSION", "2.0.0");
-            parameters.Add("X-FINGERPRINT", TransportSecurityManager.Instance.xFingerprintEncodeREST);
-            parameters.Add("TokenAuth", TransportSecurityManager.Instance.tokenAuth);
+            Dictionary<string, string> headers = new Dictionary<string, string>();
+            // Sent as InvokeApiAsync request headers, with no query parameters; the backend reads
+            // the token and fingerprint from the headers.
+            headers.Add("ZUMO-API-VERSION", "2.0.0");
+            headers.Add("X-FINGERPRINT", TransportSecurityManager.Instance.xFingerprintEncodeREST);
+            headers.Add("TokenAuth", TransportSecurityManager.Instance.tokenAuth);
 
             HttpContent contentPostDataEncode = new StringContent(JsonConvert.SerializeObject((data)),
                                                         Encoding.UTF8, "application/json");
@@ -68,7 +68,7 @@ namespace PrivoTec.Manager
 
                 HttpResponseMessage result = await client.InvokeApiAsync(ConstantsConfigurationList.URL_PASAR_SALDO,
                                                      contentPostDataEncode,
-                                                     HttpMethod.Post, parameters, null);
+                                                     HttpMethod.Post, headers, null);
                 MensajesAppEntity response = null;
                 if (result != null)
                 {

@@ -63,17 +63,17 @@ namespace PrivoTec.Manager
         public async Task<RechargResponseEntity> PostRecharging(RechargEntity data)
         {
 
-            Dictionary<string, string> parameters = new Dictionary<string, string>();
-            parameters.Add("ZUMO-API-VERSION", "2.0.0");
+            Dictionary<string, string> headers = new Dictionary<string, string>();
+            headers.Add("ZUMO-API-VERSION", "2.0.0");
             // Token and fingerprint are read through LoginController here, but the renewed values
             // below are written to TransportSecurityManager; both must refer to the same stored
             // values or the next call sends stale ones.
-            parameters.Add("X-FINGERPRINT", LoginController.Instance.getFingerPrint());
-            parameters.Add("TokenAuth", LoginController.Instance.getTokenAuth());
+            headers.Add("X-FINGERPRINT", LoginController.Instance.getFingerPrint());
+            headers.Add("TokenAuth", LoginController.Instance.getTokenAuth());
 
-            // Empty dictionary: no extra HTTP headers, while the session values travel as query
-            // parameters.
-            Dictionary<string, string> headers = new Dictionary<string, string>();
+            // Empty dictionary: no query parameters, while the session values travel as request
+            // headers.
+            Dictionary<string, string> parameters = new Dictionary<string, string>();
 
             HttpContent contentPostDataEncode = new StringContent(JsonConvert.SerializeObject((data)),
                                                         Encoding.UTF8, "application/json");
@@ -81,7 +81,7 @@ namespace PrivoTec.Manager
             {
                 HttpResponseMessage result = await client.InvokeApiAsync(ConstantsConfigurationList.POST_RECARGRA,
                                                      contentPostDataEncode,
-                                                     HttpMethod.Post, parameters, headers);
+                                                     HttpMethod.Post, headers, parameters);
                 RechargResponseEntity response = null;
                 if (result != null)
                 {

@@ -12,17 +12,17 @@ using Newtonsoft.Json;
 namespace PrivoTec.Manager
 {
     /// <summary>
-    /// The service call of PasaSaldoController, shared by the controllers: same parameters, the
+    /// The service call of PasaSaldoController, shared by the controllers: same headers, the
     /// answer's token and fingerprint replace the stored ones, null on any failure.
     /// </summary>
     internal static class ServicioMovil
     {
         internal static async Task<T> invocar<T>(MobileServiceClient client, string api, object data, HttpMethod metodo, Dictionary<string, string> consulta, string origen) where T : class
         {
-            Dictionary<string, string> parameters = new Dictionary<string, string>();
-            parameters.Add("ZUMO-API-VERSION", "2.0.0");
-            parameters.Add("X-FINGERPRINT", TransportSecurityManager.Instance.xFingerprintEncodeREST);
-            parameters.Add("TokenAuth", TransportSecurityManager.Instance.tokenAuth);
+            Dictionary<string, string> headers = new Dictionary<string, string>();
+            headers.Add("ZUMO-API-VERSION", "2.0.0");
+            headers.Add("X-FINGERPRINT", TransportSecurityManager.Instance.xFingerprintEncodeREST);
+            headers.Add("TokenAuth", TransportSecurityManager.Instance.tokenAuth);
 
             HttpContent contentPostDataEncode = (data == null) ? null : new StringContent(JsonConvert.SerializeObject((data)),
                                                         Encoding.UTF8, "application/json");
@@ -30,7 +30,7 @@ namespace PrivoTec.Manager
             try
             {
                 // ConfigureAwait(false): GetMessage waits on this call from the UI thread.
-                HttpResponseMessage result = await client.InvokeApiAsync(api, contentPostDataEncode, metodo, parameters, consulta).ConfigureAwait(false);
+                HttpResponseMessage result = await client.InvokeApiAsync(api, contentPostDataEncode, metodo, headers, consulta).ConfigureAwait(false);
                 T response = null;
                 if (result != null)
                 {
