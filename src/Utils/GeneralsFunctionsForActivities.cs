@@ -293,13 +293,12 @@ namespace PrivoTec.Utils
                         break;
 
 
-                    // Ids 99, 100 and 101 are literal item ids with no ItemsMenuList name; each
-                    // one opens the plan builder screen for its line type, and they must stay in
-                    // step with whatever adds those items to the menu list.
-                    case 99:
+                    // The TEST_OPCION ids have no ItemsMenuList name; each one opens the plan
+                    // builder screen for its line type.
+                    case (int)(Entity.Enumeradores.OpcionesMenuPrepago.TEST_OPCION):
 
                         mDrawerlayout.CloseDrawer(drawerList);
-                        MenuNavegacionController.Instance.SeleccionarOpcion(IdTipoLinea , 99 , _ListItemsMenu);
+                        MenuNavegacionController.Instance.SeleccionarOpcion(IdTipoLinea , (int)(Entity.Enumeradores.OpcionesMenuPrepago.TEST_OPCION) , _ListItemsMenu);
                         ((ActionBarActivity)_Context).FinishAffinity();
                         _Context.StartActivity(new Intent(_Context , typeof(ActivityArmaTuPlanLego1)));
 
@@ -460,11 +459,10 @@ namespace PrivoTec.Utils
 						
 						break;
 					
-					// Id 100 is the postpaid counterpart of the literal 99 in the prepaid branch.
-					case 100:
+					case (int)(Entity.Enumeradores.OpcionesMenuPostpago.TEST_OPCION):
 						
 						mDrawerlayout.CloseDrawer(drawerList);
-						MenuNavegacionController.Instance.SeleccionarOpcion(IdTipoLinea , 100 , _ListItemsMenu);
+						MenuNavegacionController.Instance.SeleccionarOpcion(IdTipoLinea , (int)(Entity.Enumeradores.OpcionesMenuPostpago.TEST_OPCION) , _ListItemsMenu);
 						((ActionBarActivity)_Context).FinishAffinity();
 						_Context.StartActivity(new Intent(_Context , typeof(ActivityArmaTuPlanLego1)));
 						
@@ -652,11 +650,10 @@ namespace PrivoTec.Utils
 						break;
 
 
-					// Id 101 is the third-type counterpart of 99 and 100.
-					case 101:
+					case (int)(Entity.Enumeradores.OpcionesMenuCuentaControl.TEST_OPCION):
 
 						mDrawerlayout.CloseDrawer(drawerList);
-						MenuNavegacionController.Instance.SeleccionarOpcion(IdTipoLinea , 101 , _ListItemsMenu);
+						MenuNavegacionController.Instance.SeleccionarOpcion(IdTipoLinea , (int)(Entity.Enumeradores.OpcionesMenuCuentaControl.TEST_OPCION) , _ListItemsMenu);
 						((ActionBarActivity)_Context).FinishAffinity();
 						_Context.StartActivity(new Intent(_Context , typeof(ActivityArmaTuPlanLego1)));
 
