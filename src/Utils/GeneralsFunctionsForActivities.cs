@@ -187,8 +187,7 @@ namespace PrivoTec.Utils
 						((ActionBarActivity)_Context).FinishAffinity();
                         // The login screen is started before the social sign-outs below; those
                         // steps run after navigation has been requested and do not delay it.
-                        Intent _intent = new Intent(_Context , typeof(ActivityAutenticacion));
-                        _Context.StartActivity(_intent);
+                        _Context.StartActivity(new Intent(_Context , typeof(ActivityAutenticacion)));
                         
  						// Google access is revoked only when the client exists and is connected;
  						// the call is asynchronous and its result is not awaited.
@@ -382,19 +381,18 @@ namespace PrivoTec.Utils
                         TransportSecurityManager.Instance.tokenAuth = string.Empty;
                         SessionLoginController.Instance.stopSessionTimer();
                         ((ActionBarActivity)_Context).FinishAffinity();
-                        Intent _intent = new Intent(_Context , typeof(ActivityAutenticacion));
-                        _Context.StartActivity(_intent);
+                        _Context.StartActivity(new Intent(_Context , typeof(ActivityAutenticacion)));
                         
 						if(ConstantsConfigurationList.mGoogleApiClient!=null && ConstantsConfigurationList.mGoogleApiClient.IsConnected)
 							PlusClass.AccountApi.RevokeAccessAndDisconnectAsync(ConstantsConfigurationList.mGoogleApiClient);
 
-						var existingAccountsT2 = AccountStore.Create(_Context).FindAccountsForService("Twitter");
+						var existingAccountsT = AccountStore.Create(_Context).FindAccountsForService("Twitter");
 
-						if(existingAccountsT2!=null)
+						if(existingAccountsT!=null)
 						{
-							if(existingAccountsT2.Count() > 0)
+							if(existingAccountsT.Count() > 0)
 							{
-								var account = existingAccountsT2.FirstOrDefault();
+								var account = existingAccountsT.FirstOrDefault();
 								AccountStore.Create(_Context).Delete(account , "Twitter");
 							}
 						}
@@ -563,19 +561,18 @@ namespace PrivoTec.Utils
 						TransportSecurityManager.Instance.tokenAuth = string.Empty;
 						SessionLoginController.Instance.stopSessionTimer();
 						((ActionBarActivity)_Context).FinishAffinity();
-						Intent _intent = new Intent(_Context , typeof(ActivityAutenticacion));
-						_Context.StartActivity(_intent);
+						_Context.StartActivity(new Intent(_Context , typeof(ActivityAutenticacion)));
 						
 						if(ConstantsConfigurationList.mGoogleApiClient!=null && ConstantsConfigurationList.mGoogleApiClient.IsConnected)
 							PlusClass.AccountApi.RevokeAccessAndDisconnectAsync(ConstantsConfigurationList.mGoogleApiClient);
 						
-						var existingAccountsT3 = AccountStore.Create(_Context).FindAccountsForService("Twitter");
+						var existingAccountsT = AccountStore.Create(_Context).FindAccountsForService("Twitter");
 						
-						if(existingAccountsT3!=null)
+						if(existingAccountsT!=null)
 						{
-							if(existingAccountsT3.Count() > 0)
+							if(existingAccountsT.Count() > 0)
 							{
-								var account = existingAccountsT3.FirstOrDefault();
+								var account = existingAccountsT.FirstOrDefault();
 								AccountStore.Create(_Context).Delete(account , "Twitter");
 							}
 						}
