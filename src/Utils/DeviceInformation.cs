@@ -11,8 +11,7 @@ namespace PrivoTec.Utils
         /// </summary>
         public static float Density(Context context)
         {
-            float density = context.ApplicationContext.ApplicationContext.Resources.DisplayMetrics.Density;
-            return density;
+            return context.ApplicationContext.ApplicationContext.Resources.DisplayMetrics.Density;
         }
     }
 }

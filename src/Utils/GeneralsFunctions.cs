@@ -30,10 +30,8 @@ namespace PrivoTec.Utils
             // suffixes are rejected.
             string patternLenient = @"^([a-zA-Z0-9_\-\.]+)@((\[[0-9]{1,3}\.[0-9]{1,3}\.[0-9]{1,3}\.)|(([a-zA-Z0-9\-]+\.)+))([a-zA-Z]{2,4}|[0-9]{1,3})(\]?)$";
 
-            Regex reStrict = new Regex(patternLenient);
-            bool isStrictMatch = reStrict.Match(strEmailAddress).Success;
-
-            return isStrictMatch;
+            Regex reLenient = new Regex(patternLenient);
+            return reLenient.Match(strEmailAddress).Success;
         }
 
         /// <summary>
@@ -59,8 +57,7 @@ namespace PrivoTec.Utils
             // not check the day against the month, so 31/02/2020 passes.
             string pattern = "^(0?[1-9]|[12][0-9]|3[01])[\\/](0?[1-9]|1[012])[/\\\\/](19|20)\\d{2}$";
             Regex reg = new Regex(pattern);
-            bool isDate = reg.Match(fecha).Success;
-            return isDate;
+            return reg.Match(fecha).Success;
         }
 
         public static String numMensajeOpcionMenuMensajes()
@@ -102,8 +99,7 @@ namespace PrivoTec.Utils
         {
             // Expects dd/mm/yy. The two-digit year is passed as given, so "05/03/21" becomes year
             // 21, which only affects the month name. The month name is in Spanish.
-            String mes = (new DateTime(Convert.ToInt32(date.Substring(6, 2)), Convert.ToInt32(date.Substring(3, 2)), Convert.ToInt32(date.Substring(0, 2)))).ToString("MMMM", System.Globalization.CultureInfo.CreateSpecificCulture("es"));
-            return mes;
+            return (new DateTime(Convert.ToInt32(date.Substring(6, 2)), Convert.ToInt32(date.Substring(3, 2)), Convert.ToInt32(date.Substring(0, 2)))).ToString("MMMM", System.Globalization.CultureInfo.CreateSpecificCulture("es"));
         }
 
 
@@ -258,7 +254,6 @@ namespace PrivoTec.Utils
                 dateFecha = DateTime.Now;
             }
 
-            var timeZones = TimeZoneInfo.GetSystemTimeZones();
             // The "America/Bogota" id is an IANA name, which Android resolves. The result is the
             // same instant expressed in Bogotá time.
             TimeZoneInfo timeZoneInfo = TimeZoneInfo.FindSystemTimeZoneById("America/Bogota");
