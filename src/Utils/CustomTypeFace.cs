@@ -159,18 +159,14 @@ namespace PrivoTec.Utils
             }
         }
 
-        private static Typeface _AndesCondensedBlackItaly;
-        /// <summary>
-        /// The property name says Italy but it loads the Black Italic file; rename only with all
-        /// its callers.
-        /// </summary>
-        public static Typeface AndesCondensedBlackItaly
+        private static Typeface _AndesCondensedBlackItalic;
+        public static Typeface AndesCondensedBlackItalic
         {
             get
             {
                 assets = _context.Assets;
-                _AndesCondensedBlackItaly = Typeface.CreateFromAsset(assets, "Andes-Condensed-Black-Italic.otf");
-                return _AndesCondensedBlackItaly;
+                _AndesCondensedBlackItalic = Typeface.CreateFromAsset(assets, "Andes-Condensed-Black-Italic.otf");
+                return _AndesCondensedBlackItalic;
             }
         }
 
