@@ -187,8 +187,7 @@ namespace PrivoTec.Utils
 						((ActionBarActivity)_Context).FinishAffinity();
                         // The login screen is started before the social sign-outs below; those
                         // steps run after navigation has been requested and do not delay it.
-                        Intent _intent = new Intent(_Context , typeof(ActivityAutenticacion));
-                        _Context.StartActivity(_intent);
+                        _Context.StartActivity(new Intent(_Context , typeof(ActivityAutenticacion)));
                         
  						// Google access is revoked only when the client exists and is connected;
  						// the call is asynchronous and its result is not awaited.
@@ -293,13 +292,12 @@ namespace PrivoTec.Utils
                         break;
 
 
-                    // Ids 99, 100 and 101 are literal item ids with no ItemsMenuList name; each
-                    // one opens the plan builder screen for its line type, and they must stay in
-                    // step with whatever adds those items to the menu list.
-                    case 99:
+                    // The TEST_OPCION ids have no ItemsMenuList name; each one opens the plan
+                    // builder screen for its line type.
+                    case (int)(Entity.Enumeradores.OpcionesMenuPrepago.TEST_OPCION):
 
                         mDrawerlayout.CloseDrawer(drawerList);
-                        MenuNavegacionController.Instance.SeleccionarOpcion(IdTipoLinea , 99 , _ListItemsMenu);
+                        MenuNavegacionController.Instance.SeleccionarOpcion(IdTipoLinea , (int)(Entity.Enumeradores.OpcionesMenuPrepago.TEST_OPCION) , _ListItemsMenu);
                         ((ActionBarActivity)_Context).FinishAffinity();
                         _Context.StartActivity(new Intent(_Context , typeof(ActivityArmaTuPlanLego1)));
 
@@ -383,19 +381,18 @@ namespace PrivoTec.Utils
                         TransportSecurityManager.Instance.tokenAuth = string.Empty;
                         SessionLoginController.Instance.stopSessionTimer();
                         ((ActionBarActivity)_Context).FinishAffinity();
-                        Intent _intent = new Intent(_Context , typeof(ActivityAutenticacion));
-                        _Context.StartActivity(_intent);
+                        _Context.StartActivity(new Intent(_Context , typeof(ActivityAutenticacion)));
                         
 						if(ConstantsConfigurationList.mGoogleApiClient!=null && ConstantsConfigurationList.mGoogleApiClient.IsConnected)
 							PlusClass.AccountApi.RevokeAccessAndDisconnectAsync(ConstantsConfigurationList.mGoogleApiClient);
 
-						var existingAccountsT2 = AccountStore.Create(_Context).FindAccountsForService("Twitter");
+						var existingAccountsT = AccountStore.Create(_Context).FindAccountsForService("Twitter");
 
-						if(existingAccountsT2!=null)
+						if(existingAccountsT!=null)
 						{
-							if(existingAccountsT2.Count() > 0)
+							if(existingAccountsT.Count() > 0)
 							{
-								var account = existingAccountsT2.FirstOrDefault();
+								var account = existingAccountsT.FirstOrDefault();
 								AccountStore.Create(_Context).Delete(account , "Twitter");
 							}
 						}
@@ -460,11 +457,10 @@ namespace PrivoTec.Utils
 						
 						break;
 					
-					// Id 100 is the postpaid counterpart of the literal 99 in the prepaid branch.
-					case 100:
+					case (int)(Entity.Enumeradores.OpcionesMenuPostpago.TEST_OPCION):
 						
 						mDrawerlayout.CloseDrawer(drawerList);
-						MenuNavegacionController.Instance.SeleccionarOpcion(IdTipoLinea , 100 , _ListItemsMenu);
+						MenuNavegacionController.Instance.SeleccionarOpcion(IdTipoLinea , (int)(Entity.Enumeradores.OpcionesMenuPostpago.TEST_OPCION) , _ListItemsMenu);
 						((ActionBarActivity)_Context).FinishAffinity();
 						_Context.StartActivity(new Intent(_Context , typeof(ActivityArmaTuPlanLego1)));
 						
@@ -565,19 +561,18 @@ namespace PrivoTec.Utils
 						TransportSecurityManager.Instance.tokenAuth = string.Empty;
 						SessionLoginController.Instance.stopSessionTimer();
 						((ActionBarActivity)_Context).FinishAffinity();
-						Intent _intent = new Intent(_Context , typeof(ActivityAutenticacion));
-						_Context.StartActivity(_intent);
+						_Context.StartActivity(new Intent(_Context , typeof(ActivityAutenticacion)));
 						
 						if(ConstantsConfigurationList.mGoogleApiClient!=null && ConstantsConfigurationList.mGoogleApiClient.IsConnected)
 							PlusClass.AccountApi.RevokeAccessAndDisconnectAsync(ConstantsConfigurationList.mGoogleApiClient);
 						
-						var existingAccountsT3 = AccountStore.Create(_Context).FindAccountsForService("Twitter");
+						var existingAccountsT = AccountStore.Create(_Context).FindAccountsForService("Twitter");
 						
-						if(existingAccountsT3!=null)
+						if(existingAccountsT!=null)
 						{
-							if(existingAccountsT3.Count() > 0)
+							if(existingAccountsT.Count() > 0)
 							{
-								var account = existingAccountsT3.FirstOrDefault();
+								var account = existingAccountsT.FirstOrDefault();
 								AccountStore.Create(_Context).Delete(account , "Twitter");
 							}
 						}
@@ -652,11 +647,10 @@ namespace PrivoTec.Utils
 						break;
 
 
-					// Id 101 is the third-type counterpart of 99 and 100.
-					case 101:
+					case (int)(Entity.Enumeradores.OpcionesMenuCuentaControl.TEST_OPCION):
 
 						mDrawerlayout.CloseDrawer(drawerList);
-						MenuNavegacionController.Instance.SeleccionarOpcion(IdTipoLinea , 101 , _ListItemsMenu);
+						MenuNavegacionController.Instance.SeleccionarOpcion(IdTipoLinea , (int)(Entity.Enumeradores.OpcionesMenuCuentaControl.TEST_OPCION) , _ListItemsMenu);
 						((ActionBarActivity)_Context).FinishAffinity();
 						_Context.StartActivity(new Intent(_Context , typeof(ActivityArmaTuPlanLego1)));
 
