@@ -134,11 +134,11 @@ namespace Xamarin.Facebook.Login.Widget
 namespace Xamarin.Facebook.Share.Model
 {
 	/// <summary>MyCountDownTimer names this namespace in a using and calls nothing in it.</summary>
-	internal static class Named { }
+	internal static class NamespaceAnchor { }
 }
 
 namespace Xamarin.Facebook.Share.Widget
 {
 	/// <summary>MyCountDownTimer names this namespace in a using and calls nothing in it.</summary>
-	internal static class Named { }
+	internal static class NamespaceAnchor { }
 }

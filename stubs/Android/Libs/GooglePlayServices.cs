@@ -154,5 +154,5 @@ namespace Android.Gms.Plus.Model.People
 namespace Android.Gms.Auth.Api.SignIn
 {
 	/// <summary>MyCountDownTimer names this namespace in a using and calls nothing in it.</summary>
-	internal static class Named { }
+	internal static class NamespaceAnchor { }
 }

@@ -2,5 +2,5 @@
 // using and calls nothing in it, so it holds no public type.
 namespace Macaw.UIComponents.Controls
 {
-	internal static class Named { }
+	internal static class NamespaceAnchor { }
 }
