@@ -292,8 +292,7 @@ namespace Android.App
 			Act(() =>
 			{
 				if (OnSignIn == null) throw new DeviceException("no sign-in is pending");
-				var hook = OnSignIn;
-				hook(name);
+				OnSignIn(name);
 			});
 		}
 
